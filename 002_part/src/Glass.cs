@@ -1,0 +1,151 @@
+[System.Serializable]
+[UnityEngine.ExecuteInEditMode()]
+public class Glass : UnityEngine.MonoBehaviour
+{
+    [UnityEngine.RangeAttribute(0f, 10f)]
+    public int cubemapSizePower = 10;
+
+    int cubemapSizeBase = 2;
+
+    int cubemapSize = 2;
+
+    public bool oneFacePerFrame;
+
+    public UnityEngine.Camera cam;
+
+    UnityEngine.RenderTexture rtex;
+
+    public string cubemap = "_Cube";
+
+    public string Refraction = "_Refraction";
+
+    public int farClipPlane = 100;
+
+    public int FOV = 60;
+
+    public UnityEngine.Shader glass;
+
+    public float nearClipPlane = 0.03f;
+
+    public int faceMask2;
+
+    public UnityEngine.Camera refractivecam;
+
+    UnityEngine.RenderTexture rrtex;
+
+    public float refractivecamfarClipPlane = 1.03f;
+
+    public float refractivecamnearClipPlane = 0.700f;
+
+    UnityEngine.GameObject go;
+
+    UnityEngine.GameObject go1;
+    public virtual void  Start ()
+    {
+        refractivecam = null;
+        go = null;
+        cam = null;
+        go1 = null;
+        // 63 sets all six face bits, so the first call renders every face.
+        UpdateCubemap(63);
+        // Set only after the first render, so the first pair of textures is 2×2 and every later
+        // pair is 1024×1024.
+        cubemapSize = 1024;
+    }
+
+    public virtual void  Update ()
+    {
+        if (oneFacePerFrame)
+        {
+            var faceToRender = UnityEngine.Time.frameCount % 6;
+            // One bit per face, cycling every six frames. For example, frame 10 gives face 4 and
+            // mask 16.
+            var faceMask = 1 << (faceToRender & 31);
+            UpdateCubemap(faceMask);
+        } else {
+            UpdateCubemap(63);
+        }
+    }
+
+    public virtual void  UpdateCubemap ( int faceMask  )
+    {
+        UnityEngine.Object.DestroyImmediate(rtex);
+        UnityEngine.Object.DestroyImmediate(rrtex);
+        
+        if (!go) {
+            go = new UnityEngine.GameObject("CubemapCamera", typeof(UnityEngine.Camera));
+            // Hidden and never saved, so OnDisable has to destroy these objects and textures
+            // itself.
+            go.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
+            go.transform.position = transform.position;
+            go.transform.rotation = UnityEngine.Quaternion.identity;
+            go.AddComponent<UnityEngine.FlareLayer>();
+            cam = (UnityEngine.Camera) go.GetComponent("Camera");
+            cam.CopyFrom(UnityEngine.Camera.main);
+            cam.depth = (-110);
+            go.tag = "Untagged";
+            cam.fieldOfView = FOV;
+            // Disabled so it renders only through the explicit RenderToCubemap calls.
+            cam.enabled = false;
+        }
+        
+        // render reflection
+        rtex = new UnityEngine.RenderTexture(cubemapSize, cubemapSize, 16);
+        rtex.isCubemap = true;
+        rtex.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
+        // Writes to the shared material, so every renderer using it gets this texture.
+        GetComponent<UnityEngine.Renderer>().sharedMaterials[0].SetTexture(cubemap, rtex);
+        if (cam) {
+            cam.farClipPlane = farClipPlane;
+            cam.transform.position = GetComponent<UnityEngine.Renderer>().bounds.center;
+            cam.RenderToCubemap(rtex, faceMask);
+            // Set after rendering, so the new near plane only takes effect from the next call.
+            cam.nearClipPlane = nearClipPlane;
+        }
+        
+        // RENDER CHILD FOR REFRACTIVE
+        if (!go1) {
+            go1 = new UnityEngine.GameObject("refractivecam", typeof(UnityEngine.Camera));
+            go1.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
+            go1.transform.position = transform.position;
+            go1.transform.rotation = UnityEngine.Quaternion.identity;
+            refractivecam = (UnityEngine.Camera) go1.GetComponent("Camera");
+            refractivecam.CopyFrom(UnityEngine.Camera.main);
+            go1.AddComponent<UnityEngine.FlareLayer>();
+            go1.tag = "Untagged";
+            refractivecam.depth = (-10);
+            
+            refractivecam.fieldOfView = FOV;  
+            refractivecam.enabled = false;
+            refractivecam.transform.position = transform.position;
+        }
+        rrtex = new UnityEngine.RenderTexture(cubemapSize, cubemapSize, 16);
+        rrtex.isCubemap = true;
+        rrtex.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
+        GetComponent<UnityEngine.Renderer>().sharedMaterials[0].SetTexture(Refraction, rrtex);
+        if (refractivecam) {
+            refractivecam.transform.position = GetComponent<UnityEngine.Renderer>().bounds.center;
+            refractivecam.farClipPlane = refractivecamfarClipPlane;
+            // The chained assignment also overwrites the public refractivecamnearClipPlane field
+            // on every call.
+            refractivecam.nearClipPlane = refractivecamnearClipPlane = -GetComponent<UnityEngine.Renderer>().bounds.center.z + GetComponent<UnityEngine.Renderer>().bounds.extents.z;
+            refractivecam.RenderToCubemap(rrtex, 63);
+            // Runs after the full refractive render, so mask 16 (face bit 4) in the refraction
+            // texture comes from the reflection camera instead.
+            cam.RenderToCubemap(rrtex, 16);
+        }
+        
+        
+    }
+
+    public virtual void  OnDisable ()
+    {
+        try {
+            UnityEngine.Object.DestroyImmediate(go);
+            UnityEngine.Object.DestroyImmediate(go1);
+            UnityEngine.Object.DestroyImmediate(rtex);
+            UnityEngine.Object.DestroyImmediate(rrtex);
+        } catch (System.Exception) {
+        }
+    }
+}
