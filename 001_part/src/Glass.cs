@@ -61,6 +61,7 @@ public class Glass : MonoBehaviour {
 					{
 						offset.x = (Behind[i].transform.localEulerAngles.y-360)*rightOffset/90;
 					}
+					glass[0].mainTextureOffset = offset;
 							
 				}
 			}

@@ -223,7 +223,7 @@ namespace UnityEngine {
 
 		/// <summary>Calls a message (a method of the behaviour's own, private or public) by name; false when it has none.</summary>
 		public static bool Send(Component c, string message, params object[] args) {
-			string key = c.GetType().FullName + "." + message + "/" + args.Length;
+			string key = c.GetType().AssemblyQualifiedName + "." + message + "/" + args.Length;
 			MethodInfo m;
 			if (!methods.TryGetValue(key, out m)) {
 				for (Type t = c.GetType(); m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
