@@ -2,6 +2,7 @@
 // Android device stand-in, runs frames with a short scripted input and prints what the scripts did.
 extern alias part2;
 using System;
+using AndroidStandIn;
 using UnityEngine;
 
 static class Program {
@@ -69,6 +70,8 @@ static class Program {
 		Player.RunFrame();
 		Console.WriteLine("Destroy: after a click the box is " + (box ? "still there" : "gone"));
 
+		AndroidJobs();
+
 		ballGlass.oneFacePerFrame = true;
 		while (Time.frameCount < 10) Player.RunFrame();
 		Console.WriteLine("Glass (002): one face per frame, frame 10 renders face mask " + string.Join(",", ((RenderTexture)ballMaterial.GetTexture("_Cube")).renderedFaceMasks));
@@ -80,5 +83,87 @@ static class Program {
 		Camera ballCamera = ballGlass.cam;
 		ballGlass.enabled = false;
 		Console.WriteLine("Glass (002): disabled, its cubemap camera is " + (ballCamera ? "still there" : "gone"));
+	}
+
+	static void Show(string what, string member) {
+		foreach (JavaCall c in Device.Calls(member)) Console.WriteLine("  " + what + ": " + c);
+	}
+
+	/// <summary>S3D, Stereoscopy, MovieTexture and the Android helpers on the device stand-in, with a few events fired by the device.</summary>
+	static void AndroidJobs() {
+		// The device has the vendor classes of SDecKit and LG Real3D.
+		Device.AddVendorClass("org.sdeck.SDecKit");
+		Device.AddVendorClass("com.lge.real3d.Real3D", "REAL3D_TYPE_SS", 1, "REAL3D_TYPE_NONE", 0, "REAL3D_ORDER_LR", 2);
+		Device.AddVendorClass("com.lge.real3d.Real3DInfo");
+		GameObject stereo = new GameObject("stereo view");
+		stereo.AddComponent<S3D>();
+		stereo.AddComponent<Stereoscopy>().Transparent = true;
+		GameObject screen = new GameObject("movie screen", typeof(MeshRenderer));
+		screen.AddComponent<MovieTexture>().file = "movie.mp4";
+		screen.AddComponent<Android.WebcamFace>();
+		Color ambient = RenderSettings.ambientLight;
+		Player.SendMessage(stereo, "OnApplicationFocus", true);
+		Player.RunFrame();
+		Player.SendMessage(stereo, "OnApplicationFocus", false);
+
+		Console.WriteLine("S3D:");
+		Show("SDecKit", "setTnMode");
+		Console.WriteLine("Stereoscopy: surface " + stereo.GetComponent<Stereoscopy>().surfaceView + ", ambient light " + ambient + " -> " + RenderSettings.ambientLight);
+		Show("holder", "setFormat");
+		Show("surface", "setZOrderOnTop");
+		Show("LG", "setReal3DInfo");
+
+		Console.WriteLine("MovieTexture:");
+		Show("GL", "glGenTextures");
+		Show("GL", "glBindTexture");
+		Show("player", "setDataSource");
+		Show("player", "start");
+		JavaCall surfaceTexture = Device.Record.Find(c => c.Class == "android.graphics.SurfaceTexture" && c.Kind == "new");
+		((AndroidJavaProxy)Device.Last("setOnFrameAvailableListener").Args[0]).Invoke("onFrameAvailable", new object[] { surfaceTexture.Target });
+		Player.RunFrame();
+		Player.RunFrame();
+		Console.WriteLine("  after one frame signal and two frames: updateTexImage called " + Device.Calls("updateTexImage").Count + " time(s), uSTMatrix m00 "
+			+ screen.GetComponent<Renderer>().material.GetMatrix("uSTMatrix").m00 + ", texture id " + screen.GetComponent<Renderer>().material.mainTexture.GetNativeTexturePtr());
+
+		Console.WriteLine("WebcamFace:");
+		Show("camera", "startFaceDetection");
+		AndroidJavaObject face = Device.Make("android.hardware.Camera$Face",
+			"leftEye", Device.Make("android.graphics.Point", "x", 1, "y", 2), "rightEye", Device.Make("android.graphics.Point", "x", 3, "y", 4),
+			"mouth", Device.Make("android.graphics.Point", "x", 5, "y", 6), "rect", Device.Make("android.graphics.Rect", "left", 10, "top", 20, "right", 110, "bottom", 70));
+		Android.MyFaceDetectionListener faces = (Android.MyFaceDetectionListener)Device.Last("setFaceDetectionListener").Args[0];
+		faces.Invoke("onFaceDetection", new object[] { new[] { face }, Device.Last("open").Target });
+		Console.WriteLine("  one face: left eye " + faces.LeftEye + ", right eye " + faces.RightEye + ", mouth " + faces.Mouth + ", rect " + faces.rect + ", count " + faces.facesCount);
+		Player.Broadcast("OnApplicationQuit");
+		Show("on quit", "release");
+		Device.SdkInt = 15;
+		Android.WebcamFace.HideStatusBar();
+		Show("HideStatusBar at SDK 15", "setFlags");
+
+		float before = Android.proximity;
+		((AndroidJavaProxy)Device.Last("registerListener").Args[0]).Invoke("onSensorChanged", new object[] { Device.Make("android.hardware.SensorEvent", "values", new float[] { 3, 0, 0 }) });
+		Console.WriteLine("Sensors: proximity " + before + ", after the sensor reports 3: " + Android.proximity);
+
+		Android.notify("Download done");
+		Console.WriteLine("notify:");
+		Show("notification", "setLatestEventInfo");
+		Show("manager", "notify");
+
+		Android.speak("hello");
+		AndroidJavaProxy tts = (AndroidJavaProxy)Device.Record.FindLast(c => c.Kind == "new" && c.Class == "android.speech.tts.TextToSpeech").Args[1];
+		tts.Invoke("onInit", new object[] { 0 });
+		Console.WriteLine("speak:");
+		Show("tts", "speak");
+
+		Android.speechToText();
+		((AndroidJavaProxy)Device.Last("setRecognitionListener").Args[0]).Invoke("onResults", new object[] { Device.Bundle("results_recognition", "hello", "hallo") });
+		Console.WriteLine("speechToText: after the recognizer's results: \"" + Android.speechToText() + "\"");
+
+		Android.screenBrightness = .5f;
+		Android.transparency = .8f;
+		Android.dimAmount = .3f;
+		Android.x = 10;
+		Android.y = 20;
+		Console.WriteLine("Window settings: brightness " + Android.screenBrightness + ", transparency " + Android.transparency + ", dim " + Android.dimAmount
+			+ ", x " + Android.x + ", y " + Android.y + " (" + Device.Calls("setAttributes").Count + " setAttributes calls so far)");
 	}
 }

@@ -350,6 +350,7 @@ public class Android : MonoBehaviour
 	  private int max = 255;
 	  private void Start()
 	  {
+		Start0();
 	  }
 
 	  public static void HideStatusBar()
@@ -366,8 +367,8 @@ public class Android : MonoBehaviour
 	  }
 
 	  /// <summary>
-	  /// Start0 is not a Unity message name, so Unity never calls it by itself. It must be invoked
-	  /// explicitly before OnApplicationQuit, or mCamera is null there.
+	  /// Start0 is not a Unity message name, so Unity never calls it by itself; Start calls it, so the
+	  /// camera is open before OnApplicationQuit.
 	  /// </summary>
 	  void Start0()
 	  {
@@ -459,13 +460,13 @@ public class Android : MonoBehaviour
 		if (faces.Length > 0)
 		{
 		  facesCount = faces.Length;
-		  AndroidJavaObject o = faces[0].Call<AndroidJavaObject>("leftEye");
+		  AndroidJavaObject o = faces[0].Get<AndroidJavaObject>("leftEye");
 		  LeftEye = new Vector2(o.Get<int>("x"), o.Get<int>("y"));
-		  AndroidJavaObject o1 = faces[0].Call<AndroidJavaObject>("rightEye");
+		  AndroidJavaObject o1 = faces[0].Get<AndroidJavaObject>("rightEye");
 		  RightEye = new Vector2(o1.Get<int>("x"), o1.Get<int>("y"));
-		  AndroidJavaObject o2 = faces[0].Call<AndroidJavaObject>("mouth");
+		  AndroidJavaObject o2 = faces[0].Get<AndroidJavaObject>("mouth");
 		  Mouth = new Vector2(o2.Get<int>("x"), o2.Get<int>("y"));
-		  AndroidJavaObject rect = faces[0].Call<AndroidJavaObject>("rect");
+		  AndroidJavaObject rect = faces[0].Get<AndroidJavaObject>("rect");
 		  // Converts Android's left/top/right/bottom rect into Unity's x, y, width, height. For
 		  // example, left 10, top 20, right 110, bottom 70 gives Rect(10, 20, 100, 50), in the
 		  // camera's face-coordinate space.

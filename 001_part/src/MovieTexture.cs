@@ -75,7 +75,7 @@ public class MovieTexture: MonoBehaviour {
 		
 		lock(this)
 		{
-			updateSurface = false;
+			Android.OnFrameAvailableListener.updateSurface = false;
 		}
 		
 		mMediaPlayer.start();
@@ -89,12 +89,12 @@ public class MovieTexture: MonoBehaviour {
 		
 		lock(this)
 		{
-			// A frame is latched and its transform read only while updateSurface is true; clearing
-			// it means each signalled frame is consumed once.
-			if (updateSurface) {
+			// A frame is latched and its transform read only while the listener's updateSurface is
+			// true; clearing it means each signalled frame is consumed once.
+			if (Android.OnFrameAvailableListener.updateSurface) {
 				mSurface.updateTexImage ();
 				mSurface.getTransformMatrix (mSTMatrix);
-				updateSurface = false;
+				Android.OnFrameAvailableListener.updateSurface = false;
 			} 
 			else {
 				return;
