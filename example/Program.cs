@@ -70,8 +70,6 @@ static class Program {
 		Player.RunFrame();
 		Console.WriteLine("Destroy: after a click the box is " + (box ? "still there" : "gone"));
 
-		AndroidJobs();
-
 		ballGlass.oneFacePerFrame = true;
 		while (Time.frameCount < 10) Player.RunFrame();
 		Console.WriteLine("Glass (002): one face per frame, frame 10 renders face mask " + string.Join(",", ((RenderTexture)ballMaterial.GetTexture("_Cube")).renderedFaceMasks));
@@ -80,9 +78,13 @@ static class Program {
 		Player.RunFrame();
 		Input.SetKey(KeyCode.Escape, false);
 		Console.WriteLine("Glass (001): behind camera at yaw 315 gives offset x " + paneMaterial.mainTextureOffset.x.ToString("F3") + "; Escape asked Quit: " + Application.quitAsked);
+		Screen.width = 1280;
 		Camera ballCamera = ballGlass.cam;
 		ballGlass.enabled = false;
 		Console.WriteLine("Glass (002): disabled, its cubemap camera is " + (ballCamera ? "still there" : "gone"));
+
+		AndroidJobs();
+		WindowedCamera();
 	}
 
 	static void Show(string what, string member) {
@@ -165,5 +167,44 @@ static class Program {
 		Android.y = 20;
 		Console.WriteLine("Window settings: brightness " + Android.screenBrightness + ", transparency " + Android.transparency + ", dim " + Android.dimAmount
 			+ ", x " + Android.x + ", y " + Android.y + " (" + Device.Calls("setAttributes").Count + " setAttributes calls so far)");
+	}
+
+	static string WindowAttributes() {
+		return "(" + Device.Window.Get<int>("x") + ", " + Device.Window.Get<int>("y") + ", " + Device.Window.Get<int>("width") + ", " + Device.Window.Get<int>("height") + ")";
+	}
+
+	static void Touches(params Touch[] frames) {
+		foreach (Touch t in frames) { Input.SetTouches(t); Player.RunFrame(); }
+		Input.SetTouches();
+		Player.RunFrame();
+	}
+
+	static void Tap(GUITexture button) {
+		Vector2 at = new Vector2(button.transform.position.x * Screen.width, button.transform.position.y * Screen.height);
+		Touches(new Touch(0, at, TouchPhase.Began), new Touch(0, at, TouchPhase.Ended));
+		Console.WriteLine("  tap on \"" + button.gameObject.name + "\" at " + at + ": window attributes " + WindowAttributes());
+	}
+
+	/// <summary>Camera2: a windowed camera, tapped and dragged with one finger.</summary>
+	static void WindowedCamera() {
+		GameObject windowed = new GameObject("windowed camera", typeof(Camera), typeof(GUILayer));
+		Camera2 window = windowed.AddComponent<Camera2>();
+		Player.RunFrame();
+		Console.WriteLine("Camera2: translucent theme set: " + (Device.Last("setTheme") != null) + "; window attributes " + WindowAttributes()
+			+ "; left border at x " + window.LeftBorder.transform.position.x.ToString("F4") + ", " + window.LeftBorder.transform.localScale.x.ToString("F4") + " wide");
+		Touches(new Touch(0, new Vector2(640, 752), TouchPhase.Began), new Touch(0, new Vector2(700, 742), TouchPhase.Moved), new Touch(0, new Vector2(700, 742), TouchPhase.Ended));
+		Console.WriteLine("  title bar dragged from (640, 752) to (700, 742): window attributes " + WindowAttributes());
+		Tap(window.maximizeGUITexture);
+		Touches(new Touch(0, new Vector2(1265, 400), TouchPhase.Began), new Touch(0, new Vector2(1200, 400), TouchPhase.Moved), new Touch(0, new Vector2(1200, 400), TouchPhase.Ended));
+		Console.WriteLine("  right border dragged from x 1265 to 1200: window attributes " + WindowAttributes());
+		Tap(window.CenterAndShrinkGUITexture);
+		Tap(window.minimizeGUITexture);
+		Console.WriteLine("  minimize: started " + Device.State((AndroidJavaObject)Device.Last("startActivity").Args[0], "action") + ", notification \""
+			+ Device.Record.FindLast(c => c.Class == "android.app.Notification" && c.Kind == "new").Args[1] + "\" posted");
+		Input.SetKey(KeyCode.Escape, true);
+		Player.RunFrame();
+		Input.SetKey(KeyCode.Escape, false);
+		Player.RunFrame();
+		Console.WriteLine("Camera2Activator: after one Escape press Camera2 is " + (window.enabled ? "on" : "off") + ", its GUILayer " + (windowed.GetComponent<GUILayer>().enabled ? "on" : "off"));
 	}
 }

@@ -540,7 +540,7 @@ if(pointerDown(0,TitleBar,ref fingerIDTB)){v=pointerPosition(OVP,fingerIDTB);mou
 Vector2(camPixelRectVersion2.x, camPixelRectVersion2.y);TBvpWasPressed=true;}DevicePointerDraggedAtTB=pointerDragged(0,OVP,fingerIDTB);if(fingerIDTB >=0 && DevicePointerDraggedAtTB && TBvpWasPressed){v=pointerPosition(OVP,fingerIDTB);if(pastMousePositionOnDownTB!=v){var
 w=new
 Vector2(v.x-mousePositionOnDownTBDifference.x,v.y-mousePositionOnDownTBDifference.y);newSize=new
-Rect((int)w.x, (int)w.y, (int)camPixelRectVersion2.width, (int)camPixelRectVersion2.height);}pastMousePositionOnDownTB=v;}x=(Input.touches.Length==0 && Input.GetMouseButtonUp(0));if(x ||
+Rect(Mathf.RoundToInt(w.x), Mathf.RoundToInt(w.y), (int)camPixelRectVersion2.width, (int)camPixelRectVersion2.height);}pastMousePositionOnDownTB=v;}x=(Input.touches.Length==0 && Input.GetMouseButtonUp(0));if(x ||
 pointerUp(0,fingerIDTB)){TBvpWasPressed=false;fingerIDTB=-1;mousePositionOnDownTBDifference=v2NaN;}}{var
 w=Vector2.zero;
 // The bottom-right drag keeps the offset from the pointer to the bottom-right corner and only

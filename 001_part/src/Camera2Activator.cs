@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Toggles the Camera2 component and every collected GUILayer together each frame the key is held,
-/// so holding it flips them on every frame.
+/// Toggles the Camera2 component and every collected GUILayer together once per press of the key,
+/// however long it is held.
 /// </summary>
 public class Camera2Activator : MonoBehaviour {
 	Camera2 c;
@@ -28,7 +28,7 @@ public class Camera2Activator : MonoBehaviour {
 
 		}
 
-		if (Input.GetKey (toggle)) {
+		if (Input.GetKeyDown (toggle)) {
 			c.enabled = !c.enabled;
 			foreach (GUILayer guiLayer in g) {
 				guiLayer.enabled = !guiLayer.enabled;
