@@ -4,6 +4,8 @@ extern alias part2;
 using System;
 using AndroidStandIn;
 using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
 
 static class Program {
 	static void Main() {
@@ -85,6 +87,7 @@ static class Program {
 
 		AndroidJobs();
 		WindowedCamera();
+		StereoRig();
 	}
 
 	static void Show(string what, string member) {
@@ -206,5 +209,33 @@ static class Program {
 		Input.SetKey(KeyCode.Escape, false);
 		Player.RunFrame();
 		Console.WriteLine("Camera2Activator: after one Escape press Camera2 is " + (window.enabled ? "on" : "off") + ", its GUILayer " + (windowed.GetComponent<GUILayer>().enabled ? "on" : "off"));
+	}
+
+	/// <summary>SBS3D: a master camera with image effects split into two eye cameras, focusing boxes.</summary>
+	static void StereoRig() {
+		GameObject rig = new GameObject("stereo rig", typeof(Camera), typeof(GUILayer), typeof(BloomAndFlares), typeof(DepthOfFieldDeprecated), typeof(SunShafts));
+		rig.transform.position = new Vector3(0, 0, -50);
+		InputField bloom = new GameObject("bloom field").AddComponent<InputField>();
+		bloom.text = "2.5";
+		SBS3D sbs = rig.AddComponent<SBS3D>();
+		sbs.BloomIntensity = bloom;
+		GameObject ahead = new GameObject("box ahead", typeof(BoxCollider)), aside = new GameObject("box aside", typeof(BoxCollider));
+		ahead.transform.position = new Vector3(0, 0, -40);
+		aside.transform.position = new Vector3(3, 0, -40);
+		Player.RunFrames(2);
+
+		Console.WriteLine("SBS3D: master clears " + rig.GetComponent<Camera>().clearFlags + ", far clip " + rig.GetComponent<Camera>().farClipPlane
+			+ ", its effects on: " + rig.GetComponent<BloomAndFlares>().enabled + "; target " + sbs.target.name + " at " + sbs.target.transform.position);
+		foreach (string name in new[] { "left Stereo Camera", "right Stereo Camera" }) {
+			Transform eye = rig.transform.FindChild(name);
+			Camera c = eye.GetComponent<Camera>();
+			Console.WriteLine("  " + name + ": local x " + eye.localPosition.x.ToString("F2") + ", rect " + c.rect + ", aspect " + c.aspect + ", yaw " + eye.localEulerAngles.y.ToString("F4")
+				+ ", bloom " + eye.GetComponent<BloomAndFlares>().bloomIntensity + ", focus " + eye.GetComponent<DepthOfFieldDeprecated>().objectFocus);
+		}
+		sbs.FocusAtCenter = false;
+		Input.SetTouches(new Touch(0, new Vector2(848, 400), TouchPhase.Began));
+		Player.RunFrame();
+		Input.SetTouches();
+		Console.WriteLine("  after a touch at (848, 400) the eyes focus " + rig.transform.FindChild("left Stereo Camera").GetComponent<DepthOfFieldDeprecated>().objectFocus);
 	}
 }
