@@ -4,10 +4,10 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, Android = 11, LinuxPlayer = 13 }
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97 }
+	public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, Android = 11, LinuxPlayer = 13 }
+	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft }
+	public enum TouchPhase { Began, Moved, Ended = 3, Canceled }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public static class Screen {
 		public static int width, height;
@@ -74,7 +74,6 @@ namespace UnityEngine {
 				mouseHeld = touches[0].phase != TouchPhase.Ended && touches[0].phase != TouchPhase.Canceled;
 			} else mouseHeld = false;
 		}
-		internal static void BeginFrame() { }
 		internal static void EndFrame() {
 			heldBefore.Clear();
 			foreach (KeyCode k in held) heldBefore.Add(k);

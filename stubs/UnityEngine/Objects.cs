@@ -52,7 +52,6 @@ namespace UnityEngine {
 		public bool isStatic;
 		bool active = true;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components) {
 			this.name = name;
 			Player.objects.Add(this);
@@ -60,7 +59,6 @@ namespace UnityEngine {
 			foreach (Type t in components) AddComponent(t);
 		}
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { active = value; }
 
@@ -174,7 +172,6 @@ namespace UnityEngine {
 			Vector3 local = localRot * Vector3.Scale(localScale, p) + localPosition;
 			return parentT != null ? parentT.TransformPoint(local) : local;
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p) {
 			if (parentT != null) p = parentT.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Inverse(localRot) * (p - localPosition);
@@ -192,8 +189,6 @@ namespace UnityEngine {
 			foreach (Transform c in children) if (c.gameObject.name == name) return c;
 			return null;
 		}
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 	}
 
 	/// <summary>
@@ -263,7 +258,6 @@ namespace UnityEngine {
 		public static void RunFrame() {
 			Time.frameCount++;
 			Time.time += 1 / 60f;
-			Input.BeginFrame();
 			List<MonoBehaviour> live = Live();
 			foreach (MonoBehaviour b in live)
 				if (b && b.enabled && !b.started) { b.started = true; Send(b, "Start"); }

@@ -5,12 +5,12 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4 }
+	public enum CameraClearFlags { Skybox = 1, Depth = 3 }
+	public enum TextureFormat { RGBA32 = 4 }
 	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum TextAlignment { Left, Center, Right }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextureWrapMode { Repeat }
+	public enum TextAlignment { Left }
+	public enum TextAnchor { MiddleLeft = 3 }
 	public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, Repaint = 7, Layout = 8 }
 
 	public class Camera : Behaviour {
@@ -117,7 +117,7 @@ namespace UnityEngine {
 	}
 	public class GUIText : Behaviour {
 		public string text = string.Empty;
-		public Color color = Color.white;
+		public Color color = new Color(1, 1, 1, 1);
 		public TextAlignment alignment;
 		public TextAnchor anchor;
 	}
@@ -130,7 +130,6 @@ namespace UnityEngine {
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
 		public FilterMode filterMode = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode;
 		protected IntPtr nativePtr;
 		public IntPtr GetNativeTexturePtr() { return nativePtr; }
 	}
@@ -186,7 +185,6 @@ namespace UnityEngine {
 		public void SetTexture(string name, Texture t) { textures[name] = t; }
 		public Texture GetTexture(string name) { Texture t; textures.TryGetValue(name, out t); return t; }
 		public void SetFloat(string name, float f) { floats[name] = f; }
-		public float GetFloat(string name) { float f; floats.TryGetValue(name, out f); return f; }
 		public void SetMatrix(string name, Matrix4x4 m) { matrices[name] = m; }
 		public Matrix4x4 GetMatrix(string name) { Matrix4x4 m; matrices.TryGetValue(name, out m); return m; }
 	}
