@@ -4,7 +4,9 @@
 // JNI does. Vendor 3D classes are absent unless the host adds one. The host reads the record, sets
 // the device's state and fires the outside world's events through the proxies it was handed.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace AndroidStandIn {
@@ -13,11 +15,7 @@ namespace AndroidStandIn {
 		public string Kind, Class, Member;
 		public object[] Args;
 		public AndroidJavaObject Target;
-		public override string ToString() { return Kind + " " + Class + "." + Member + "(" + string.Join(", ", Array.ConvertAll(Args, a => a == null ? "null" : a is Array ? "[" + string.Join(",", ((Array)a).Cast()) + "]" : a.ToString())) + ")"; }
-	}
-
-	static class ArrayExtension {
-		public static IEnumerable<object> Cast(this Array a) { foreach (object o in a) yield return o; }
+		public override string ToString() { return Kind + " " + Class + "." + Member + "(" + string.Join(", ", Array.ConvertAll(Args, a => a == null ? "null" : a is Array ? "[" + string.Join(",", ((IEnumerable)a).Cast<object>()) + "]" : a.ToString())) + ")"; }
 	}
 
 	public static class Device {
@@ -32,8 +30,9 @@ namespace AndroidStandIn {
 		static readonly Dictionary<string, JavaClass> classes = new Dictionary<string, JavaClass>();
 		public static readonly List<JavaCall> Record = new List<JavaCall>();
 
-		/// <summary>Android's SDK_INT; what TextToSpeech.setLanguage answers (0: available).</summary>
-		public static int SdkInt;
+		/// <summary>Android's SDK_INT.</summary>
+		public static int SdkInt { set { classes["android.os.Build$VERSION"].statics["SDK_INT"] = value; } }
+		/// <summary>What TextToSpeech.setLanguage answers (0: available).</summary>
 		public static int LanguageResult;
 		/// <summary>The window's applied attributes (a WindowManager$LayoutParams).</summary>
 		public static AndroidJavaObject Window;
@@ -95,7 +94,7 @@ namespace AndroidStandIn {
 			Record.Add(new JavaCall { Kind = kind, Class = cls, Member = member, Args = args ?? new object[0], Target = target });
 		}
 
-		internal static void FindClass(string name, AndroidJavaClass c) { Find(name); }
+		internal static void FindClass(string name) { Find(name); }
 		internal static void Construct(AndroidJavaObject o, object[] args) {
 			JavaClass c = Find(o.className);
 			Log("new", o.className, "<init>", args, o);
@@ -123,7 +122,6 @@ namespace AndroidStandIn {
 		internal static object GetStatic(string className, string field) {
 			JavaClass c = Find(className);
 			Log("getstatic", className, field, null, null);
-			if (field == "SDK_INT" && className == "android.os.Build$VERSION") return SdkInt;
 			object v;
 			if (c.statics.TryGetValue(field, out v)) return v;
 			if (c.vendor) return null;

@@ -41,7 +41,7 @@ namespace UnityEngine {
 	public class AndroidJavaClass : AndroidJavaObject {
 		public AndroidJavaClass(string className) {
 			this.className = className;
-			Device.FindClass(className, this);
+			Device.FindClass(className);
 		}
 	}
 
