@@ -117,6 +117,7 @@ static class Program {
 		Show("holder", "setFormat");
 		Show("surface", "setZOrderOnTop");
 		Show("LG", "setReal3DInfo");
+		Console.WriteLine("  LG: " + Device.Record.Find(c => c.Class == "com.lge.real3d.Real3DInfo" && c.Kind == "new"));
 
 		Console.WriteLine("MovieTexture:");
 		Show("GL", "glGenTextures");
