@@ -60,11 +60,6 @@ namespace UnityEngine {
 		/// <summary>The JNI type signature of an object, e.g. "Landroid/view/SurfaceView;".</summary>
 		public static string GetSignature(object obj) {
 			if (obj is AndroidJavaObject) return "L" + ((AndroidJavaObject)obj).className.Replace('.', '/') + ";";
-			if (obj is AndroidJavaProxy) return "L" + ((AndroidJavaProxy)obj).javaInterface.Replace('.', '/') + ";";
-			if (obj is int) return "I";
-			if (obj is bool) return "Z";
-			if (obj is float) return "F";
-			if (obj is string) return "Ljava/lang/String;";
 			return "Ljava/lang/Object;";
 		}
 	}

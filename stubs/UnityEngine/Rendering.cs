@@ -96,7 +96,6 @@ namespace UnityEngine {
 				if (own == null) { own = sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null); sharedMaterial = own; }
 				return own;
 			}
-			set { own = sharedMaterial = value; }
 		}
 		public Material[] sharedMaterials { get { return sharedMaterial != null ? new[] { sharedMaterial } : new Material[0]; } }
 		/// <summary>The axis-aligned box of the object: centre at its position, size its lossy scale.</summary>
