@@ -47,7 +47,11 @@ public class Android : MonoBehaviour
 
 	  public void getTransformMatrix(float[] t)
 	  {
-		surfacetexture.Call("getTransformMatrix", t);
+		// Java fills a copy of the array it is handed, so the matrix is read back from that copy.
+		System.IntPtr a = AndroidJNIHelper.ConvertToJNIArray(t);
+		AndroidJNI.CallVoidMethod(surfacetexture.GetRawObject(), AndroidJNIHelper.GetMethodID(surfacetexture.GetRawClass(), "getTransformMatrix", "([F)V", false), new jvalue[] { new jvalue { l = a } });
+		AndroidJNI.FromFloatArray(a).CopyTo(t, 0);
+		AndroidJNI.DeleteLocalRef(a);
 	  }
 
 	  public void updateTexImage()
@@ -139,7 +143,11 @@ public class Android : MonoBehaviour
 
 	  public static void glGenTextures(int n, int[] textures, int offset)
 	  {
-		gLES20.CallStatic("glGenTextures", n, textures, offset);
+		// Java fills a copy of the array it is handed, so the ids are read back from that copy.
+		System.IntPtr a = AndroidJNIHelper.ConvertToJNIArray(textures);
+		AndroidJNI.CallStaticVoidMethod(gLES20.GetRawClass(), AndroidJNIHelper.GetMethodID(gLES20.GetRawClass(), "glGenTextures", "(I[II)V", true), new jvalue[] { new jvalue { i = n }, new jvalue { l = a }, new jvalue { i = offset } });
+		AndroidJNI.FromIntArray(a).CopyTo(textures, 0);
+		AndroidJNI.DeleteLocalRef(a);
 	  }
 
 	  public static void glTexParameterf(int target, int pname, float param)
