@@ -325,13 +325,17 @@ public class Android : MonoBehaviour
 
 	public static string speechToText()
 	{
-	  SpeechRecognizer speechRecognizer = SpeechRecognizer.createSpeechRecognizer(UnityPlayer.currentActivity);
-	  speechRecognizer.setRecognitionListener(new RecognitionListener());
-	  Intent speechRecognizerIntent = new Intent(RecognizerIntent.ACTION_RECOGNIZE_SPEECH);
-	  speechRecognizerIntent.putExtra(RecognizerIntent.EXTRA_LANGUAGE_MODEL, RecognizerIntent.LANGUAGE_MODEL_FREE_FORM);
-	  speechRecognizerIntent.putExtra(RecognizerIntent.EXTRA_CALLING_PACKAGE, "voice.recognition.test");
-	  speechRecognizerIntent.putExtra(RecognizerIntent.EXTRA_MAX_RESULTS, 5);
-	  speechRecognizer.startListening(speechRecognizerIntent);
+	  // A SpeechRecognizer may only be used on the app's main thread, so it is made and started there.
+	  UnityPlayer.currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() =>
+	  {
+		SpeechRecognizer speechRecognizer = SpeechRecognizer.createSpeechRecognizer(UnityPlayer.currentActivity);
+		speechRecognizer.setRecognitionListener(new RecognitionListener());
+		Intent speechRecognizerIntent = new Intent(RecognizerIntent.ACTION_RECOGNIZE_SPEECH);
+		speechRecognizerIntent.putExtra(RecognizerIntent.EXTRA_LANGUAGE_MODEL, RecognizerIntent.LANGUAGE_MODEL_FREE_FORM);
+		speechRecognizerIntent.putExtra(RecognizerIntent.EXTRA_CALLING_PACKAGE, "voice.recognition.test");
+		speechRecognizerIntent.putExtra(RecognizerIntent.EXTRA_MAX_RESULTS, 5);
+		speechRecognizer.startListening(speechRecognizerIntent);
+	  }));
 	  // Returns whatever RecognitionListener.text holds now. startListening is asynchronous, so
 	  // this call's results arrive later through onResults and show up only on a later read.
 	  return RecognitionListener.text;
@@ -363,10 +367,10 @@ public class Android : MonoBehaviour
 
 	  public static void HideStatusBar()
 	  {
-		// The fullscreen flag is set only below API 16.
+		// The fullscreen flag is set only below API 16, on the UI thread, the only one that may change the window.
 		if (new AndroidJavaClass("android.os.Build$VERSION").GetStatic<int>("SDK_INT") < 16)
 		{
-		  new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getWindow").Call("setFlags", new AndroidJavaClass("android.view.WindowManager$LayoutParams").GetStatic<int>("FLAG_FULLSCREEN"), new AndroidJavaClass("android.view.WindowManager$LayoutParams").GetStatic<int>("FLAG_FULLSCREEN"));
+		  UnityPlayer.currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getWindow").Call("setFlags", new AndroidJavaClass("android.view.WindowManager$LayoutParams").GetStatic<int>("FLAG_FULLSCREEN"), new AndroidJavaClass("android.view.WindowManager$LayoutParams").GetStatic<int>("FLAG_FULLSCREEN"))));
 		}
 	  }
 
@@ -734,7 +738,9 @@ public class Android : MonoBehaviour
 	  public static SpeechRecognizer createSpeechRecognizer(AndroidJavaObject activity)
 	  {
 		// Each call replaces the shared static recognizer object and returns the same singleton
-		// wrapper, so only the most recently created recognizer is reachable.
+		// wrapper, so only the most recently created recognizer is reachable; the one it replaces is
+		// destroyed, which releases its connection to the recognition service.
+		if (ajo != null) ajo.Call("destroy");
 		ajo = ajc.CallStatic<AndroidJavaObject>("createSpeechRecognizer", activity);
 		return sr;
 	  }
@@ -877,14 +883,18 @@ public class Android : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Window attributes must be read, changed and written back through setAttributes. Changing the
-	/// fetched copy alone does not affect the window.
+	/// Window attributes must be read, changed and written back through setAttributes, on the UI
+	/// thread, the only one that may change the window. Changing the fetched copy alone does not
+	/// affect the window.
 	/// </summary>
 	private static void Set<T>(string s, T value)
 	{
-	  AndroidJavaObject o = getWindow().Call<AndroidJavaObject>("getAttributes");
-	  o.Set<T>(s, value);
-	  getWindow().Call<AndroidJavaObject>("setAttributes", o);
+	  UnityPlayer.currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() =>
+	  {
+		AndroidJavaObject o = getWindow().Call<AndroidJavaObject>("getAttributes");
+		o.Set<T>(s, value);
+		getWindow().Call("setAttributes", o);
+	  }));
 	}
 
 	private static T Get<T>(string s)

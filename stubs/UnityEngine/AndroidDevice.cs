@@ -2,7 +2,8 @@
 // the project calls, and only the members that it calls, each answered from state it keeps; it
 // records every constructor, call, field and static access; a class or member it lacks throws as
 // JNI does. Vendor 3D classes are absent unless the host adds one. The host reads the record, sets
-// the device's state and fires the outside world's events through the proxies it was handed.
+// the device's state and fires the outside world's events through the proxies it was handed. The
+// window's setAttributes and setFlags and the SpeechRecognizer throw unless called on the UI thread.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,6 +40,7 @@ namespace AndroidStandIn {
 		public static readonly AndroidJavaObject Activity, ApplicationContext;
 		static AndroidJavaObject window, decorView;
 		static int nextTextureId;
+		static bool onUiThread;
 
 		static Device() {
 			Define();
@@ -145,13 +147,20 @@ namespace AndroidStandIn {
 		}
 		/// <summary>A method that does nothing and answers the given value.</summary>
 		static Method Returns(object value) { return (o, a) => value; }
+		/// <summary>A method that, as Android's views and SpeechRecognizer do, throws unless it is called on the UI thread.</summary>
+		static Method UiThreadOnly(Method m) {
+			return (o, a) => {
+				if (!onUiThread) throw new AndroidJavaException("android.view.ViewRootImpl$CalledFromWrongThreadException: " + o.className + " called off the UI thread");
+				return m(o, a);
+			};
+		}
 
 		static void Define() {
 			Def("com.unity3d.player.UnityPlayer");
 			JavaClass activity = Def("com.unity3d.player.UnityPlayerActivity");
 			activity.methods["getWindow"] = (o, a) => window;
 			activity.methods["getWindowManager"] = (o, a) => Make("android.view.WindowManagerImpl");
-			activity.methods["runOnUiThread"] = (o, a) => { ((AndroidJavaRunnable)a[0])(); return null; };
+			activity.methods["runOnUiThread"] = (o, a) => { bool was = onUiThread; onUiThread = true; try { ((AndroidJavaRunnable)a[0])(); } finally { onUiThread = was; } return null; };
 			activity.methods["setTheme"] = Returns(null);
 			activity.methods["startActivity"] = Returns(null);
 			activity.methods["getApplicationContext"] = (o, a) => ApplicationContext;
@@ -163,10 +172,10 @@ namespace AndroidStandIn {
 
 			JavaClass win = Def("com.android.internal.policy.PhoneWindow");
 			win.methods["getAttributes"] = (o, a) => { AndroidJavaObject p = Make(Window.className); foreach (KeyValuePair<string, object> f in Window.fields) p.fields[f.Key] = f.Value; return p; };
-			win.methods["setAttributes"] = (o, a) => { foreach (KeyValuePair<string, object> f in ((AndroidJavaObject)a[0]).fields) Window.fields[f.Key] = f.Value; return null; };
+			win.methods["setAttributes"] = UiThreadOnly((o, a) => { foreach (KeyValuePair<string, object> f in ((AndroidJavaObject)a[0]).fields) Window.fields[f.Key] = f.Value; return null; });
 			win.methods["setBackgroundDrawable"] = Returns(null);
 			win.methods["getDecorView"] = (o, a) => decorView;
-			win.methods["setFlags"] = (o, a) => { int mask = (int)a[1]; Window.fields["flags"] = ((int)Window.fields["flags"] & ~mask) | ((int)a[0] & mask); return null; };
+			win.methods["setFlags"] = UiThreadOnly((o, a) => { int mask = (int)a[1]; Window.fields["flags"] = ((int)Window.fields["flags"] & ~mask) | ((int)a[0] & mask); return null; });
 			Fields(Def("android.view.WindowManager$LayoutParams", "FLAG_NOT_TOUCH_MODAL", 0x20, "FLAG_WATCH_OUTSIDE_TOUCH", 0x40000, "FLAG_LAYOUT_NO_LIMITS", 0x200, "FLAG_FULLSCREEN", 0x400),
 				"flags", 0, "gravity", 0, "x", 0, "y", 0, "width", -1, "height", -1, "alpha", 1f, "dimAmount", 1f, "format", -1, "screenBrightness", -1f);
 			Def("android.view.Gravity", "LEFT", 3, "TOP", 48);
@@ -246,8 +255,8 @@ namespace AndroidStandIn {
 			Def("android.speech.RecognizerIntent", "ACTION_RECOGNIZE_SPEECH", "android.speech.action.RECOGNIZE_SPEECH", "EXTRA_LANGUAGE_MODEL", "android.speech.extra.LANGUAGE_MODEL",
 				"LANGUAGE_MODEL_FREE_FORM", "free_form", "EXTRA_CALLING_PACKAGE", "calling_package", "EXTRA_MAX_RESULTS", "android.speech.extra.MAX_RESULTS");
 			JavaClass recognizer = Def("android.speech.SpeechRecognizer", "RESULTS_RECOGNITION", "results_recognition");
-			recognizer.methods["createSpeechRecognizer"] = (o, a) => Make("android.speech.SpeechRecognizer");
-			recognizer.methods["setRecognitionListener"] = recognizer.methods["startListening"] = Returns(null);
+			recognizer.methods["createSpeechRecognizer"] = UiThreadOnly((o, a) => Make("android.speech.SpeechRecognizer"));
+			recognizer.methods["setRecognitionListener"] = recognizer.methods["startListening"] = recognizer.methods["destroy"] = UiThreadOnly(Returns(null));
 			Def("android.os.Bundle").methods["getStringArrayList"] = (o, a) => { object l; o.state.TryGetValue((string)a[0], out l); return l; };
 			JavaClass list = Def("java.util.ArrayList");
 			list.methods["size"] = (o, a) => ((string[])o.state["items"]).Length;
