@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using AndroidStandIn;
 using UnityEngine;
 using Xunit;
@@ -117,6 +118,12 @@ public class AndroidJobsTests : Scene {
 		Assert.Equal("android.app.PendingIntent", ((AndroidJavaObject)info.Args[3]).ClassName);
 		JavaCall notify = Device.Last("notify");
 		Assert.Equal(new object[] { 0, made.Target }, notify.Args);
+
+		Device.SdkInt = 23;
+		Android.notify("Download done");
+		AndroidJavaObject shown = (AndroidJavaObject)Device.Last("notify").Args[1];
+		Assert.Equal(new object[] { 0x0108004f, "Download done", "Download done", "Download done" }, new[] { "setSmallIcon", "setTicker", "setContentTitle", "setContentText" }.Select(m => Device.State(shown, m)));
+		Assert.Equal(Device.Activity.ClassName, Device.State((AndroidJavaObject)Device.State((AndroidJavaObject)Device.State(shown, "setContentIntent"), "intent"), "component"));
 	}
 
 	[Fact]

@@ -490,14 +490,30 @@ public class Android : MonoBehaviour
 	public class Notification
 	{
 	  public AndroidJavaObject ajo;
+	  private int icon;
+	  private string tickerText;
+	  private long when;
 	  public Notification(int icon, string tickerText, long when)
 	  {
 		ajo = new AndroidJavaObject("android.app.Notification", icon, tickerText, when);
+		this.icon = icon;
+		this.tickerText = tickerText;
+		this.when = when;
 	  }
 
 	  public void setLatestEventInfo(AndroidJavaObject context, string title, string details, AndroidJavaObject pintent)
 	  {
-		ajo.Call("setLatestEventInfo", context, title, details, pintent);
+		// Android 6 (API 23) removed setLatestEventInfo, so from there on the notification is built
+		// anew with Notification.Builder from the same icon, ticker, time, texts and intent.
+		if (new AndroidJavaClass("android.os.Build$VERSION").GetStatic<int>("SDK_INT") >= 23)
+		{
+		  ajo = new AndroidJavaObject("android.app.Notification$Builder", context).Call<AndroidJavaObject>("setSmallIcon", icon).Call<AndroidJavaObject>("setTicker", tickerText).Call<AndroidJavaObject>("setWhen", when)
+			.Call<AndroidJavaObject>("setContentTitle", title).Call<AndroidJavaObject>("setContentText", details).Call<AndroidJavaObject>("setContentIntent", pintent).Call<AndroidJavaObject>("build");
+		}
+		else
+		{
+		  ajo.Call("setLatestEventInfo", context, title, details, pintent);
+		}
 	  }
 	}
 

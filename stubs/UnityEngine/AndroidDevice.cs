@@ -79,7 +79,7 @@ namespace AndroidStandIn {
 			return o;
 		}
 
-		/// <summary>What the device keeps behind an object: an intent's "action", "categories", "flags", "extras"; a SurfaceTexture's "matrix".</summary>
+		/// <summary>What the device keeps behind an object: an intent's "action", "categories", "flags", "extras"; a SurfaceTexture's "matrix"; a built notification's values by their Builder setter's name.</summary>
 		public static object State(AndroidJavaObject o, string key) { object v; o.state.TryGetValue(key, out v); return v; }
 		public static void SetState(AndroidJavaObject o, string key, object value) { o.state[key] = value; }
 
@@ -218,7 +218,13 @@ namespace AndroidStandIn {
 			Def("android.os.Build$VERSION");
 			Def("java.lang.System").methods["currentTimeMillis"] = (o, a) => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 			Def("android.R$drawable", "stat_notify_more", 0x0108004f, "app_icon", 0x7f020000);
-			Def("android.app.Notification").methods["setLatestEventInfo"] = Returns(null);
+			Def("android.app.Notification").methods["setLatestEventInfo"] = (o, a) => {
+				if ((int)classes["android.os.Build$VERSION"].statics["SDK_INT"] >= 23) throw new AndroidJavaException("java.lang.NoSuchMethodError: android.app.Notification.setLatestEventInfo");
+				return null;
+			};
+			JavaClass builder = Def("android.app.Notification$Builder");
+			foreach (string m in new[] { "setSmallIcon", "setTicker", "setWhen", "setContentTitle", "setContentText", "setContentIntent" }) builder.methods[m] = (o, a) => { o.state[m] = a[0]; return o; };
+			builder.methods["build"] = (o, a) => { AndroidJavaObject n = Make("android.app.Notification"); foreach (KeyValuePair<string, object> v in o.state) n.state[v.Key] = v.Value; return n; };
 			Def("android.app.PendingIntent").methods["getActivity"] = (o, a) => { AndroidJavaObject p = Make("android.app.PendingIntent"); p.state["intent"] = a[2]; return p; };
 			Def("android.app.NotificationManager").methods["notify"] = Returns(null);
 
