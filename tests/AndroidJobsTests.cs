@@ -183,6 +183,8 @@ public class AndroidJobsTests : Scene {
 		listener.Invoke("onFaceDetection", new object[] { new[] { face }, Device.Last("open").Target });
 		Assert.Equal(new object[] { new Vector2(1, 2), new Vector2(3, 4), new Vector2(5, 6), new Rect(10, 20, 100, 50), 1 },
 			new object[] { listener.LeftEye, listener.RightEye, listener.Mouth, listener.rect, listener.facesCount });
+		listener.Invoke("onFaceDetection", new object[] { new AndroidJavaObject[0], Device.Last("open").Target });
+		Assert.Equal(0, listener.facesCount);
 
 		Device.Record.Clear();
 		Player.Broadcast("OnApplicationQuit");

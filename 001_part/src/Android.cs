@@ -270,7 +270,7 @@ public class Android : MonoBehaviour
 	  {
 		if (mSensorManager != null)
 		{
-		  mSensorManager.Call<bool>("unregisterListener", sel);
+		  mSensorManager.Call("unregisterListener", sel);
 		}
 	  }
 
@@ -468,10 +468,10 @@ public class Android : MonoBehaviour
 	  public void onFaceDetection(AndroidJavaObject[] faces, AndroidJavaObject camera)
 	  {
 		// Only the first face's landmarks and rect are kept. When there are no faces, facesCount
-		// and every landmark keep their last values.
+		// drops to 0 and the landmarks keep the last face's values.
+		facesCount = faces.Length;
 		if (faces.Length > 0)
 		{
-		  facesCount = faces.Length;
 		  AndroidJavaObject o = faces[0].Get<AndroidJavaObject>("leftEye");
 		  LeftEye = new Vector2(o.Get<int>("x"), o.Get<int>("y"));
 		  AndroidJavaObject o1 = faces[0].Get<AndroidJavaObject>("rightEye");
@@ -580,7 +580,9 @@ public class Android : MonoBehaviour
 	  {
 		// The init listener reads the static tts and text, so constructing a second TextToSpeech
 		// before the first finishes initialising makes both callbacks speak the second text with
-		// the second engine.
+		// the second engine. The previous call's engine is shut down first, so engines and their
+		// service connections do not pile up.
+		if (OnInitListener.tts != null) OnInitListener.tts.ajo.Call("shutdown");
 		OnInitListener.tts = this;
 		TextToSpeech.text = text;
 		ajo = new AndroidJavaObject("android.speech.tts.TextToSpeech", UnityPlayer.currentActivity, new OnInitListener());

@@ -258,6 +258,7 @@ namespace AndroidStandIn {
 			JavaClass tts = Def("android.speech.tts.TextToSpeech", "SUCCESS", 0, "QUEUE_FLUSH", 0, "LANG_MISSING_DATA", -1, "LANG_NOT_SUPPORTED", -2);
 			tts.methods["setLanguage"] = (o, a) => LanguageResult;
 			tts.methods["speak"] = tts.methods["setPitch"] = tts.methods["setSpeechRate"] = Returns(0);
+			tts.methods["shutdown"] = Returns(null);
 			Def("android.speech.RecognizerIntent", "ACTION_RECOGNIZE_SPEECH", "android.speech.action.RECOGNIZE_SPEECH", "EXTRA_LANGUAGE_MODEL", "android.speech.extra.LANGUAGE_MODEL",
 				"LANGUAGE_MODEL_FREE_FORM", "free_form", "EXTRA_CALLING_PACKAGE", "calling_package", "EXTRA_MAX_RESULTS", "android.speech.extra.MAX_RESULTS");
 			JavaClass recognizer = Def("android.speech.SpeechRecognizer", "RESULTS_RECOGNITION", "results_recognition");
