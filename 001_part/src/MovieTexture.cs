@@ -70,7 +70,9 @@ public class MovieTexture: MonoBehaviour {
 			mMediaPlayer.setLooping (true);
 			mMediaPlayer.prepare();
 		}catch(Exception e){
-			print("media player prepare failed");
+			// An unprepared player cannot start, so nothing more is done.
+			print("media player prepare failed: " + e);
+			return;
 		}
 		
 		lock(this)
