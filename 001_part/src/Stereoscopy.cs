@@ -189,23 +189,27 @@ public class Stereoscopy : MonoBehaviour
 			} catch (System.Exception e){print(string.Empty+e);}
 
 
-			// Last method: writes both enable files, then renders the two child cameras into
-			// screen-sized textures for OnRenderImage to combine; without children named "left
-			// Stereo Camera" and "right Stereo Camera" it throws and blit stays false.
+			// Last method: writes both enable files ('1' or '0' to enable-3d), then, when switching
+			// on, renders the two child cameras into screen-sized textures for OnRenderImage to
+			// combine; switching off gives the cameras back the screen and stops the blit. The
+			// previous pair of textures is destroyed and the material reused, so toggling does not
+			// pile them up. Without children named "left Stereo Camera" and "right Stereo Camera"
+			// it throws and blit is left as it was.
 			if(!processed) try {
 				// Включение 3д в AMLOGIC
 				using (BinaryWriter objBinaryWriter = new BinaryWriter(File.Open("/sys/devices/platform/mipi_masterimage.513/enable_3d_barrier", FileMode.Open))) objBinaryWriter.Write(state ? 1:0);
-				using (BinaryWriter objBinaryWriter = new BinaryWriter(File.Open("/sys/class/enable3d/enable-3d", FileMode.Open))) objBinaryWriter.Write(state ? 49:0);
-				RenderTexture rtl = new RenderTexture(Screen.width,Screen.height,24);
-				RenderTexture rtr = new RenderTexture(Screen.width,Screen.height,24);
+				using (BinaryWriter objBinaryWriter = new BinaryWriter(File.Open("/sys/class/enable3d/enable-3d", FileMode.Open))) objBinaryWriter.Write(state ? 49:48);
+				RenderTexture rtl = state ? new RenderTexture(Screen.width,Screen.height,24) : null;
+				RenderTexture rtr = state ? new RenderTexture(Screen.width,Screen.height,24) : null;
 				transform.FindChild("left Stereo Camera").GetComponent<Camera>().targetTexture = rtl;
 				transform.FindChild("right Stereo Camera").GetComponent<Camera>().targetTexture = rtr;
-				stereoMaterial = new Material(Shader.Find("Stereo 3D View Methods"));
+				if(stereoMaterial) { Destroy(stereoMaterial.GetTexture("_LeftTex")); Destroy(stereoMaterial.GetTexture("_RightTex")); }
+				else stereoMaterial = new Material(Shader.Find("Stereo 3D View Methods"));
 				stereoMaterial.SetTexture("_LeftTex", rtl);
 				stereoMaterial.SetTexture("_RightTex", rtr);
 				// Receives the screen width in pixels, e.g. 1280.0 on a 1280-wide screen.
 				stereoMaterial.SetFloat("_Weave_X", (float)Screen.width);
-				blit = true;
+				blit = state;
 				processed = true;
 			} catch (System.Exception e){print(string.Empty+e);}
 
