@@ -48,6 +48,10 @@ public class SBS3DTests : Scene {
 			Assert.True(Vector3.Dot(t.forward, (target.position - t.position).normalized) > .99999f);
 			Assert.True(t.forward.x * eye.Item2 < 0);
 		}
+
+		master.GetComponent<SBS3D>().stereoCamerasAnglesOffsets = new Vector3(0, 5, 0);
+		Player.RunFrames(3);
+		Assert.Equal(5.0057f, master.transform.FindChild("left Stereo Camera").localEulerAngles.y, 3);
 	}
 
 	[Fact]

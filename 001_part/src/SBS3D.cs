@@ -5,6 +5,7 @@ class SBS3D : MonoBehaviour {
 
 	public bool focusAlways = false;
 	public Vector3 stereoCamerasAnglesOffsets = Vector3.zero;
+	Vector3 focusedAngles = Vector3.zero;
 	bool StereoCamerasZsAreAdjusted = false;
 	public bool StereoCamerasHaveGUILayer = true;
 
@@ -418,9 +419,10 @@ class SBS3D : MonoBehaviour {
 			transform.LookAt(target.transform);
 		}
 
-		// Zeroing the z component of the quaternion removes roll so the eyes stay level while
-		// aiming; w is left as is.
-		transform.localRotation = new Quaternion(transform.localRotation.x, transform.localRotation.y, 0, transform.localRotation.w);
+		// Zeroing the roll angle keeps the eyes level while aiming; the aimed angles are kept so
+		// Update can hold the parent's offset on top of them.
+		transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, 0);
+		focusedAngles = transform.localEulerAngles;
 
 		if (camerasLogs) {
 			camerasLogs.text += "\n" + name + ":" + transform.localPosition + ":" + transform.rotation.eulerAngles;
@@ -542,8 +544,8 @@ class SBS3D : MonoBehaviour {
 		}
 		
 		if (isStereoCamera == true) {
-			// The offset is added every frame, so a non-zero value keeps turning the eyes.
-			transform.localEulerAngles = transform.localEulerAngles + parentSBS3D.stereoCamerasAnglesOffsets;
+			// The offset is added to the angles the last focus gave, so the eyes hold it.
+			transform.localEulerAngles = focusedAngles + parentSBS3D.stereoCamerasAnglesOffsets;
 		}
 	}
 
