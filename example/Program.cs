@@ -74,7 +74,8 @@ static class Program {
 
 		ballGlass.oneFacePerFrame = true;
 		while (Time.frameCount < 10) Player.RunFrame();
-		Console.WriteLine("Glass (002): one face per frame, frame 10 renders face mask " + string.Join(",", ((RenderTexture)ballMaterial.GetTexture("_Cube")).renderedFaceMasks));
+		var masks = ((RenderTexture)ballMaterial.GetTexture("_Cube")).renderedFaceMasks;
+		Console.WriteLine("Glass (002): one face per frame, frame 10 renders face mask " + masks[masks.Count - 1] + " into the cubemap kept since frame 1 (masks " + string.Join(",", masks) + ")");
 		behind.transform.localEulerAngles = new Vector3(0, 315, 0);
 		Input.SetKey(KeyCode.Escape, true);
 		Player.RunFrame();

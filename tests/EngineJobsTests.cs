@@ -102,7 +102,8 @@ public class EngineJobsTests : Scene {
 
 		glass.oneFacePerFrame = true;
 		while (Time.frameCount < 10) Player.RunFrame();
-		Assert.Equal(new[] { 16 }, ((RenderTexture)shared.GetTexture("_Cube")).renderedFaceMasks);
+		Assert.Same(cube, shared.GetTexture("_Cube"));
+		Assert.Equal(new[] { 63, 4, 8, 16, 32, 1, 2, 4, 8, 16 }, cube.renderedFaceMasks);
 
 		Camera reflectionCamera = glass.cam, refractionCamera = glass.refractivecam;
 		cube = (RenderTexture)shared.GetTexture("_Cube");

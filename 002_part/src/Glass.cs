@@ -49,8 +49,8 @@ public class Glass : UnityEngine.MonoBehaviour
         // 63 sets all six face bits, so the first call renders every face.
         UpdateCubemap(63);
         // Set only after the first render, so the first pair of textures is 2×2 and every later
-        // pair is 1024×1024.
-        cubemapSize = 1024;
+        // pair is cubemapSizeBase to the power cubemapSizePower (1024×1024 at the default 10).
+        cubemapSize = (int)UnityEngine.Mathf.Pow(cubemapSizeBase, cubemapSizePower);
     }
 
     public virtual void  Update ()
@@ -69,8 +69,12 @@ public class Glass : UnityEngine.MonoBehaviour
 
     public virtual void  UpdateCubemap ( int faceMask  )
     {
-        UnityEngine.Object.DestroyImmediate(rtex);
-        UnityEngine.Object.DestroyImmediate(rrtex);
+        // The textures are made again only when the size changes, so the faces that a
+        // one-face-per-frame call leaves out keep what earlier calls rendered.
+        if (!rtex || rtex.width != cubemapSize) {
+            UnityEngine.Object.DestroyImmediate(rtex);
+            UnityEngine.Object.DestroyImmediate(rrtex);
+        }
         
         if (!go) {
             go = new UnityEngine.GameObject("CubemapCamera", typeof(UnityEngine.Camera));
@@ -90,9 +94,11 @@ public class Glass : UnityEngine.MonoBehaviour
         }
         
         // render reflection
-        rtex = new UnityEngine.RenderTexture(cubemapSize, cubemapSize, 16);
-        rtex.isCubemap = true;
-        rtex.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
+        if (!rtex) {
+            rtex = new UnityEngine.RenderTexture(cubemapSize, cubemapSize, 16);
+            rtex.isCubemap = true;
+            rtex.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
+        }
         // Writes to the shared material, so every renderer using it gets this texture.
         GetComponent<UnityEngine.Renderer>().sharedMaterials[0].SetTexture(cubemap, rtex);
         if (cam) {
@@ -119,9 +125,11 @@ public class Glass : UnityEngine.MonoBehaviour
             refractivecam.enabled = false;
             refractivecam.transform.position = transform.position;
         }
-        rrtex = new UnityEngine.RenderTexture(cubemapSize, cubemapSize, 16);
-        rrtex.isCubemap = true;
-        rrtex.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
+        if (!rrtex) {
+            rrtex = new UnityEngine.RenderTexture(cubemapSize, cubemapSize, 16);
+            rrtex.isCubemap = true;
+            rrtex.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
+        }
         GetComponent<UnityEngine.Renderer>().sharedMaterials[0].SetTexture(Refraction, rrtex);
         if (refractivecam) {
             refractivecam.transform.position = GetComponent<UnityEngine.Renderer>().bounds.center;
