@@ -66,7 +66,7 @@ void SetActive(GameObject g,bool b){if(!bordersVisibility)b=false;g.SetActive(b)
 public Vector3 GetSystemDpi(){if(this.targetDPI!=Vector3.zero)return this.targetDPI;else return GetRealSystemDpi();}
 
 public Vector3 GetRealSystemDpi(){
-try{if(!Application.isEditor){using(AndroidJavaClass jc=new AndroidJavaClass("com.unity3d.player.UnityPlayer")){using(AndroidJavaClass jc1=new AndroidJavaClass("android.util.DisplayMetrics")){using(AndroidJavaObject
+try{if(Application.platform==RuntimePlatform.Android){using(AndroidJavaClass jc=new AndroidJavaClass("com.unity3d.player.UnityPlayer")){using(AndroidJavaClass jc1=new AndroidJavaClass("android.util.DisplayMetrics")){using(AndroidJavaObject
 displayMetrics=new AndroidJavaObject("android.util.DisplayMetrics")){using(AndroidJavaObject
 currentActivity=jc.GetStatic<AndroidJavaObject>("currentActivity")){using(AndroidJavaObject
 windowManager=currentActivity.Call<AndroidJavaObject>("getWindowManager")){using(AndroidJavaObject
@@ -74,13 +74,13 @@ defaultDisplay=windowManager.Call<AndroidJavaObject>("getDefaultDisplay")){defau
 
 public static Vector2 GetScreenResolution(){int w=Screen.width,h=Screen.height;
 // Android display metrics are queried only on the first call, after SetInitialSize zeroes
-// screenResolution, or after an orientation change. They seed displayScreenResolution, which is
-// the full display size used when maximizing.
+// screenResolution, or after an orientation change; elsewhere Screen's size stands in for them.
+// They seed displayScreenResolution, which is the full display size used when maximizing.
 if(OrientationChanged ||screenResolution==Vector2.zero){
-AndroidJavaClass jcURC=new AndroidJavaClass("com.unity3d.player.UnityPlayer");AndroidJavaObject jo=jcURC.GetStatic<AndroidJavaObject>("currentActivity");AndroidJavaObject
+if(Application.platform==RuntimePlatform.Android){AndroidJavaClass jcURC=new AndroidJavaClass("com.unity3d.player.UnityPlayer");AndroidJavaObject jo=jcURC.GetStatic<AndroidJavaObject>("currentActivity");AndroidJavaObject
 dm=new AndroidJavaObject("android.util.DisplayMetrics");var
 wm=jo.Call<AndroidJavaObject>("getWindowManager");var
-d=wm.Call<AndroidJavaObject>("getDefaultDisplay");d.Call("getMetrics",dm);w=dm.Get<int>("widthPixels");h=dm.Get<int>("heightPixels");displayScreenResolution.x=screenResolution.x=w;displayScreenResolution.y=screenResolution.y=h;SetOriginalOrientation();SetPastOrientation();}SetPastOrientation();
+d=wm.Call<AndroidJavaObject>("getDefaultDisplay");d.Call("getMetrics",dm);w=dm.Get<int>("widthPixels");h=dm.Get<int>("heightPixels");}displayScreenResolution.x=screenResolution.x=w;displayScreenResolution.y=screenResolution.y=h;SetOriginalOrientation();SetPastOrientation();}SetPastOrientation();
 // screenResolution is then always overwritten with Screen.width/height, so it can differ from
 // displayScreenResolution.
 screenResolution.x=w;screenResolution.y=h;return screenResolution;}
@@ -216,7 +216,7 @@ Rect(0,0,1, 1),fingerID);}
 void getAndroidXYs(){
 if(Application.isPlaying &&
 Application.platform==RuntimePlatform.Android){debug2("a1");AndroidJavaClass jajc=new AndroidJavaClass("com.unity3d.player.UnityPlayer");debug2("a2");AndroidJavaObject activity=jajc.GetStatic<AndroidJavaObject>("currentActivity");debug2("a3");activity.Call("runOnUiThread",new AndroidJavaRunnable(
-()=>{debug2("a4");AndroidJavaObject jo2=new AndroidJavaObject("android.widget.PopupWindow",activity);debug2("a5 1");jo2.Call("setTouchInterceptor ",new
+()=>{debug2("a4");AndroidJavaObject jo2=new AndroidJavaObject("android.widget.PopupWindow",activity);debug2("a5 1");jo2.Call("setTouchInterceptor",new
 TouchListener());debug2("a6");jo2.Call("update",0,0,0,0);debug2("a7");}));}
 }
 
@@ -226,8 +226,8 @@ TouchListener());debug2("a6");jo2.Call("update",0,0,0,0);debug2("a7");}));}
 /// </summary>
 class TouchListener:AndroidJavaProxy{public
 TouchListener():base("android.view.View$OnTouchListener"){}public bool
-onTouch(AndroidJavaObject obj,AndroidJavaObject ev){debug2("at1");var jpc=ev.Call<int>("getPointerCount");debug2("at2");AndroidXYs=new Vector2[jpc];debug2("at3");for(int jpcz=0;jpcz<jpc;jpcz++){debug2("at4");AndroidXYs[ev.Call<int>("getPointerId",jpcz)]=new
-Vector2(ev.Call<int>("getX",jpcz),ev.Call<int>("getY",jpcz));debug2("at4 :"+AndroidXYs[ev.Call<int>("getPointerId",jpcz)]);}debug2("at5");
+onTouch(AndroidJavaObject obj,AndroidJavaObject ev){debug2("at1");var jpc=ev.Call<int>("getPointerCount");debug2("at2");AndroidXYs=new Vector2[jpc];debug2("at3");for(int jpcz=0;jpcz<jpc;jpcz++){debug2("at4");AndroidXYs[jpcz]=new
+Vector2(ev.Call<float>("getX",jpcz),ev.Call<float>("getY",jpcz));debug2("at4 :"+AndroidXYs[jpcz]);}debug2("at5");
 return true;}}
 
 /// <summary>
@@ -626,7 +626,7 @@ resize((int)newSize.x,(int)newSize.y,(int)newSize.width,(int)newSize.height);
 }if(newSize.x<0 || newSize.y<0 || newSize.width<0 ||
 	newSize.height<0)newSize=camPixelRectVersion2;
 else	camPixelRectVersion2=newSize;
-}catch(Exception e){debug(e);}}
+}catch(Exception e){print(e);}}
 // Must run last, so that next frame's movement check compares against this frame's pointer and
 // touches.
 previousPointerPosition=displayPointerPosition;previousTouches=Input.touches;lateUpdated=true;}
