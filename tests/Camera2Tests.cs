@@ -32,6 +32,17 @@ public class Camera2Tests : Scene {
 		Touches(new[] { new Touch(0, from, TouchPhase.Began) }, new[] { new Touch(0, to, TouchPhase.Moved) }, new[] { new Touch(0, to, TouchPhase.Ended) });
 	}
 
+	static void Mouse(params (bool down, Vector2 at)[] frames) {
+		Input.mousePresent = true;
+		foreach (var frame in frames) { Input.SetMouse(frame.down, frame.at); Player.RunFrame(); }
+	}
+
+	static Camera2 NewWindow() {
+		Player.Reset();
+		Device.Reset();
+		return Window();
+	}
+
 	[Fact]
 	public void AwakeBuildsTheFrameAndSizesTheDeviceWindow() {
 		Camera2 window = Window();
@@ -79,12 +90,34 @@ public class Camera2Tests : Scene {
 		Assert.False(Application.quitAsked);
 		Tap(window.closeGUITexture);
 		Assert.True(Application.quitAsked);
+
+		NewWindow();
+		Screen.height = 80;
+		Player.RunFrames(3);
+		Assert.Single(Device.Calls("startActivity"));
+
+		Player.Reset();
+		Application.platform = RuntimePlatform.WindowsPlayer;
+		window = Window();
+		Transform close = window.closeGUITexture.transform;
+		Mouse((true, new Vector2(close.position.x * Screen.width, close.position.y * Screen.height)));
+		Assert.True(Application.quitAsked);
 	}
 
 	[Fact]
 	public void TitleBarDragMovesTheWindow() {
 		Window();
 		Drag(new Vector2(640, 752), new Vector2(700, 742));
+		Assert.Equal(new[] { 60, 10, 1280, 800 }, Attributes());
+
+		NewWindow();
+		Touch resting = new Touch(0, new Vector2(640, 400), TouchPhase.Stationary);
+		Touches(new[] { resting, new Touch(1, new Vector2(640, 752), TouchPhase.Began) }, new[] { resting, new Touch(1, new Vector2(700, 742), TouchPhase.Moved) },
+			new[] { resting, new Touch(1, new Vector2(700, 742), TouchPhase.Ended) });
+		Assert.Equal(new[] { 60, 10, 1280, 800 }, Attributes());
+
+		NewWindow();
+		Mouse((true, new Vector2(640, 752)), (true, new Vector2(700, 742)), (false, new Vector2(700, 742)));
 		Assert.Equal(new[] { 60, 10, 1280, 800 }, Attributes());
 	}
 
@@ -94,13 +127,13 @@ public class Camera2Tests : Scene {
 		Drag(new Vector2(1265, 400), new Vector2(1200, 400));
 		Assert.Equal(new[] { 0, 0, 1215, 800 }, Attributes());
 
-		Player.Reset();
-		Device.Reset();
-		Window();
+		NewWindow();
 		int calls = Device.Calls("setAttributes").Count;
 		Drag(new Vector2(1265, 400), new Vector2(10, 400));
 		Assert.Equal(calls, Device.Calls("setAttributes").Count);
 		Assert.Equal(new[] { 0, 0, 1280, 800 }, Attributes());
+		Drag(new Vector2(640, 752), new Vector2(700, 742));
+		Assert.Equal(new[] { 60, 10, 1280, 800 }, Attributes());
 	}
 
 	[Fact]

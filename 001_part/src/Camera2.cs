@@ -32,7 +32,7 @@ public Vector3 DeviceDisplaytopright=4*Vector3.right+Vector3.forward+2*Vector3.u
 /// </summary>
 bool gizmos=true;float mleft=.1f;float mright=.1f;float mdown=.1f;float mtop=.1f;Matrix4x4 customProjection=Matrix4x4.zero;[Range(0,10)]public float ScalerSize=.2f;[HideInInspector]
 public float ViewportLinesSnapValue=1e-5f;
-bool CenterAndShrinkd;bool maximized;bool minimized;
+bool CenterAndShrinkd;bool maximized;bool minimized;bool minimizedBySize;
 
 void Start(){foreach(var Display in Display.displays){Display.Activate();}}
 
@@ -246,15 +246,16 @@ v1=displayPointerPosition;
 if(Application.isEditor && !Application.isPlaying)v1=new
 Vector2(EventcurrentmousePosition.x,Screen.height-EventcurrentmousePosition.y);
 v1=cam.ScreenToViewportPoint(new Vector3(v1.x,v1.y,transform.TransformPoint(far).z));if(hitTest(viewportRegion
-,v1))return
-displayPointerPosition;}return v2NaN;}
+,v1))return new
+Vector2(v1.x*camPixelRectVersion2.width,(1-v1.y)*camPixelRectVersion2.height)+new
+Vector2(camPixelRectVersion2.x,camPixelRectVersion2.y);}return v2NaN;}
 
 /// <summary>
 /// With a mouse, fingerID is set to 0 and the hit is tested against the camera viewport point. For
 /// touches, a Began phase records the finger, and later phases only match that same finger.
 /// </summary>
 bool pointer(Rect viewportRegion,bool MousePhase,TouchPhase tp,ref int
-fingerID){if(Input.touches.Length>0 && object.Equals(tp,null)){
+fingerID){if(Input.touches.Length>0){
 foreach(Touch
 touch in Input.touches){Vector3 v=touch.position;v=cam.ScreenToViewportPoint(new Vector3(v.x,v.y,transform.TransformPoint(far).z));var
 inViewport=touch.phase==tp
@@ -276,10 +277,10 @@ viewportRegion.height;}
 false;}
 
 bool pointer(GUITexture viewportRegion,bool MousePhase,TouchPhase tp,ref int
-fingerID){if(Input.touches.Length>0 && object.Equals(tp,null)){foreach(Touch
+fingerID){if(Input.touches.Length>0){foreach(Touch
 touch in Input.touches){Vector3 v=touch.position;v=cam.ScreenToViewportPoint(new Vector3(v.x,v.y,transform.TransformPoint(far).z));var
 inViewport=touch.phase==tp
-&& hitTest(viewportRegion,(Vector2)v);
+&& hitTest(RectOfGUITexture(viewportRegion,default(Rect)),(Vector2)v);
 if(inViewport){if(tp==TouchPhase.Began
 ){fingerID=touch.fingerId;
 	return
@@ -341,10 +342,11 @@ return hitTest(r,cam.ScreenToViewportPoint(new Vector3(v.x,v.y,transform.Transfo
 	Vector2(EventcurrentmousePosition.x,Screen.height-EventcurrentmousePosition.y);
 	if(!Application.isEditor && Application.isPlaying)v1=(Vector3)displayPointerPosition;
 	// Windows and Linux players test in pixel space, converting the viewport rect with y flipped,
-	// instead of going through the camera.
+	// and the pointer likewise from the window's bottom-left to top-left pixels, instead of going
+	// through the camera.
 	if(!Application.isEditor){if(Application.platform==RuntimePlatform.WindowsPlayer
 	|| Application.platform==RuntimePlatform.LinuxPlayer)return
-	hitTest(VPRectToPixelRect(v),(Vector2)v1);}
+	hitTest(VPRectToPixelRect(v),new Vector2(v1.x+GetWindowRectAfterResize.x,GetWindowRectAfterResize.y+GetWindowRectAfterResize.height-v1.y));}
 	return hitTest(v,cam.ScreenToViewportPoint(new Vector3(v1.x,v1.y,transform.TransformPoint(far).z)));}return
 	false;}
 
@@ -386,14 +388,15 @@ return hitTest(r,cam.ScreenToViewportPoint(new Vector3(v.x,v.y,transform.Transfo
 	void
 	Minimize(){
 	// Minimizing on Android starts the home screen as a new task, which sends this activity to the
-	// background.
-	AndroidJavaObject
+	// background; elsewhere there is no Android to ask.
+	if(Application.isPlaying &&
+	Application.platform==RuntimePlatform.Android){AndroidJavaObject
 	intent=new AndroidJavaObject("android.content.Intent",new
 	AndroidJavaObject("android.content.Intent").GetStatic<string>("ACTION_MAIN"));intent.Call<AndroidJavaObject>("addCategory",new
 	AndroidJavaObject("android.content.Intent").GetStatic<string>("CATEGORY_HOME"));intent.Call<AndroidJavaObject>("setFlags",new
 	AndroidJavaObject("android.content.Intent").GetStatic<int>("FLAG_ACTIVITY_NEW_TASK"));new
 	AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("startActivity",intent);Android.notify(title,
-	true);
+	true);}
 	}
 
 	void
@@ -515,8 +518,9 @@ Vector3(LBX,1-TBY,tcs));SetScale(BottomLeftCorner.transform,gtr);SetPosition(Bot
 Vector3(1-LBX,1-TBY, tcs));SetScale(BottomRightCorner.transform,gtr);SetPosition(BottomBorder.transform,Abs(new
 Vector3(.5f,1-TBY,tcs)));SetScale(BottomBorder.transform,TopBorder.transform.lossyScale);Abs(TopLeftCorner);Abs(TopBorder);Abs(TopRightCorner);Abs(LeftBorder);Abs(TitleBar);Abs(RightBorder);Abs(BottomLeftCorner);Abs(BottomBorder);Abs(BottomRightCorner);Abs(CenterAndShrinkGUITexture);
 // The window counts as minimized once the camera is no taller than three borders, which is title
-// bar plus top and bottom border; otherwise buttons and borders are laid out again.
-if(cam.pixelHeight<=3*pixelsInBorder)Minimize();else UnMinimize();
+// bar plus top and bottom border, and is minimized once when it gets there; otherwise buttons and
+// borders are laid out again.
+if(cam.pixelHeight<=3*pixelsInBorder){if(!minimizedBySize)Minimize();minimizedBySize=true;}else{minimizedBySize=false;UnMinimize();}
 // In the editor, clicks and drags are ignored while the pointer is outside the game view, but the
 // frame layout above still runs.
 if(Application.isEditor &&
@@ -623,8 +627,11 @@ if(displayPointerPosition!=previousPointerPosition
 size=SizeClass.Resized;
 resize((int)newSize.x,(int)newSize.y,(int)newSize.width,(int)newSize.height);
 }
-}if(newSize.x<0 || newSize.y<0 || newSize.width<0 ||
-	newSize.height<0)newSize=camPixelRectVersion2;
+}
+// A size that resize did not take (negative, NaN from a pointer outside OVP, or too small) is
+// dropped, so the next drag starts from the window as it is.
+if(newSize.x<0 || newSize.y<0 || newSize.width<0 ||
+	newSize.height<0 || newSize!=GetWindowRectAfterResize)newSize=camPixelRectVersion2;
 else	camPixelRectVersion2=newSize;
 }catch(Exception e){print(e);}}
 // Must run last, so that next frame's movement check compares against this frame's pointer and

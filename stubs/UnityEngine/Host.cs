@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, Android = 11, LinuxPlayer = 13 }
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft }
-	public enum TouchPhase { Began, Moved, Ended = 3, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum KeyCode { None = 0, Escape = 27 }
 
 	public static class Screen {
