@@ -111,9 +111,9 @@ public class Camera2Tests : Scene {
 		Assert.Equal(new[] { 60, 10, 1280, 800 }, Attributes());
 
 		NewWindow();
-		Touch resting = new Touch(0, new Vector2(640, 400), TouchPhase.Stationary);
-		Touches(new[] { resting, new Touch(1, new Vector2(640, 752), TouchPhase.Began) }, new[] { resting, new Touch(1, new Vector2(700, 742), TouchPhase.Moved) },
-			new[] { resting, new Touch(1, new Vector2(700, 742), TouchPhase.Ended) });
+		Touch other = new Touch(0, new Vector2(640, 400), TouchPhase.Moved);
+		Touches(new[] { other, new Touch(1, new Vector2(640, 752), TouchPhase.Began) }, new[] { other, new Touch(1, new Vector2(700, 742), TouchPhase.Moved) },
+			new[] { other, new Touch(1, new Vector2(700, 742), TouchPhase.Ended) });
 		Assert.Equal(new[] { 60, 10, 1280, 800 }, Attributes());
 
 		NewWindow();

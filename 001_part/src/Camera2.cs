@@ -252,7 +252,8 @@ Vector2(camPixelRectVersion2.x,camPixelRectVersion2.y);}return v2NaN;}
 
 /// <summary>
 /// With a mouse, fingerID is set to 0 and the hit is tested against the camera viewport point. For
-/// touches, a Began phase records the finger, and later phases only match that same finger.
+/// touches, a Began phase records the finger, and later phases only match that same finger, whatever
+/// other fingers do.
 /// </summary>
 bool pointer(Rect viewportRegion,bool MousePhase,TouchPhase tp,ref int
 fingerID){if(Input.touches.Length>0){
@@ -265,7 +266,7 @@ inViewport=touch.phase==tp
 	&& v.y <= viewportRegion.y + viewportRegion.height;
 if(inViewport){if(tp==TouchPhase.Began){fingerID=touch.fingerId;
 	return
-true;}else return fingerID==touch.fingerId;}
+true;}else if(fingerID==touch.fingerId)return true;}
 }}else if(MousePhase && !disableMouse){var v=Input.mousePosition;
 if(Application.isEditor && !Application.isPlaying)v=new
 Vector2(EventcurrentmousePosition.x,Screen.height-EventcurrentmousePosition.y);
@@ -284,7 +285,7 @@ inViewport=touch.phase==tp
 if(inViewport){if(tp==TouchPhase.Began
 ){fingerID=touch.fingerId;
 	return
-true;}else return fingerID==touch.fingerId;}}}else{
+true;}else if(fingerID==touch.fingerId)return true;}}}else{
 bool r=hitTest(viewportRegion);
 if(MousePhase &&
 !disableMouse){fingerID=0;return MousePhase && r;}}return false;}
