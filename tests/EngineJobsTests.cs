@@ -106,7 +106,6 @@ public class EngineJobsTests : Scene {
 		Assert.Equal(new[] { 63, 4, 8, 16, 32, 1, 2, 4, 8, 16 }, cube.renderedFaceMasks);
 
 		Camera reflectionCamera = glass.cam, refractionCamera = glass.refractivecam;
-		cube = (RenderTexture)shared.GetTexture("_Cube");
 		glass.enabled = false;
 		Assert.True(reflectionCamera.gameObject == null && refractionCamera == null);
 		Assert.True(cube == null && shared.GetTexture("_Refraction") == null);

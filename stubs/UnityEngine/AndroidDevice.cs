@@ -32,7 +32,7 @@ namespace AndroidStandIn {
 		public static readonly List<JavaCall> Record = new List<JavaCall>();
 
 		/// <summary>Android's SDK_INT.</summary>
-		public static int SdkInt { set { classes["android.os.Build$VERSION"].statics["SDK_INT"] = value; } }
+		public static int SdkInt { get { return (int)classes["android.os.Build$VERSION"].statics["SDK_INT"]; } set { classes["android.os.Build$VERSION"].statics["SDK_INT"] = value; } }
 		/// <summary>What TextToSpeech.setLanguage answers (0: available).</summary>
 		public static int LanguageResult;
 		/// <summary>The window's applied attributes (a WindowManager$LayoutParams).</summary>
@@ -219,7 +219,7 @@ namespace AndroidStandIn {
 			Def("java.lang.System").methods["currentTimeMillis"] = (o, a) => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 			Def("android.R$drawable", "stat_notify_more", 0x0108004f, "app_icon", 0x7f020000);
 			Def("android.app.Notification").methods["setLatestEventInfo"] = (o, a) => {
-				if ((int)classes["android.os.Build$VERSION"].statics["SDK_INT"] >= 23) throw new AndroidJavaException("java.lang.NoSuchMethodError: android.app.Notification.setLatestEventInfo");
+				if (SdkInt >= 23) throw new AndroidJavaException("java.lang.NoSuchMethodError: android.app.Notification.setLatestEventInfo");
 				return null;
 			};
 			JavaClass builder = Def("android.app.Notification$Builder");
