@@ -14,10 +14,10 @@ public static Vector2[]AndroidXYs;bool disableMouse;Vector2 mousePositionOnDownT
 public GUITexture minimizeGUITexture;public GUITexture CenterAndShrinkGUITexture;public GUITexture maximizeGUITexture;public GUITexture closeGUITexture;public GUITexture[]HideDuringMinimize;float titleHider;
 public GUITexture TopLeftCorner;public GUITexture TopBorder;public GUITexture TitleBar;public GUITexture TopRightCorner;public GUITexture LeftBorder;public GUITexture RightBorder;public GUITexture BottomLeftCorner;public GUITexture BottomBorder;public GUITexture BottomRightCorner;
 /// <summary>
-/// OVP covers -2..2 in both axes, four times the 0..1 view, so once a drag starts its position is
+/// outerViewport covers -2..2 in both axes, four times the 0..1 view, so once a drag starts its position is
 /// read even outside the window.
 /// </summary>
-Vector3 targetDPI=Vector3.zero;Rect GetWindowRectAfterResize=new Rect(0,0,Screen.width,Screen.height);Rect camWindowRectFrom0to1=new Rect(0,0,1,1);Vector2 pastMousePositionOnDownTB=Vector2.zero;SizeClass size=SizeClass.CenterAndShrinkd;Vector2 pastMousePositionOnDownBR=Vector2.zero;Vector2 tltouch=v2NaN;Rect OVP=new Rect(-2,-2,4,4);int fingerIDBR=-1;int fingerIDTB=-1;Rect newSize=new Rect(0,0,1,1);int fingerIDTR=-1;Vector2 pastMousePositionOnDownTR=Vector2.zero;
+Vector3 targetDPI=Vector3.zero;Rect windowRectAfterResize=new Rect(0,0,Screen.width,Screen.height);Rect camWindowRectFrom0to1=new Rect(0,0,1,1);Vector2 pastMousePositionOnDownTB=Vector2.zero;SizeClass size=SizeClass.CenterAndShrinkd;Vector2 pastMousePositionOnDownBR=Vector2.zero;Vector2 topLeftTouch=v2NaN;Rect outerViewport=new Rect(-2,-2,4,4);int fingerIDBR=-1;int fingerIDTB=-1;Rect newSize=new Rect(0,0,1,1);int fingerIDTR=-1;Vector2 pastMousePositionOnDownTR=Vector2.zero;
 enum SizeClass{Minimized=0,CenterAndShrinkd=1,Maximized=2,Resized=3}
 public static DeviceOrientation pastOrientation=DeviceOrientation.Unknown;public static DeviceOrientation originalOrientation=DeviceOrientation.Unknown;public float BorderInCentimeters=0.5f;Vector3 cm1=Vector3.zero;static Vector2 screenResolution=Vector2.zero;static Vector2 displayScreenResolution=Vector2.zero;bool bordersVisibility=true;public KeyCode toggle=KeyCode.Escape;Touch[]previousTouches=new Touch[0];const float mm_in_an_inch=25.4f;Vector2 previousPointerPosition=v2NaN;static Vector2 v2NaN=new Vector2(float.NaN,float.NaN);public static bool setDirty=false;const int viewportSizer=2;
 int fingerIDTL=-1;Vector2 pastMousePositionOnDownTL=Vector2.zero;int fingerIDBL=-1;Vector2 pastMousePositionOnDownBL=Vector2.zero;int fingerIDT=-1;Vector2 pastMousePositionOnDownT=Vector2.zero;int fingerIDB=-1;Vector2 pastMousePositionOnDownB=Vector2.zero;int fingerIDL=-1;Vector2 pastMousePositionOnDownL=Vector2.zero;int fingerIDR=-1;Vector2 pastMousePositionOnDownR=Vector2.zero;
@@ -52,10 +52,10 @@ public void SetNewSize(){newSize=cam.rect;float y=screenResolution.y,x=screenRes
 void SetRect(){this.OnDrawGizmos();GetCamPixelRectVersion2();this.resize((int)camPixelRectVersion2.x,(int)camPixelRectVersion2.y,(int)camPixelRectVersion2.width,(int)camPixelRectVersion2.height);LateUpdate();}
 
 void onGameViewRepaint(){setDirty=true;
-float w=cam.pixelWidth;GetWindowRectAfterResize.width=w;
-float nw=w;newSize.width=nw;camPixelRectVersion2.width=nw;
-float h=cam.pixelHeight;GetWindowRectAfterResize.height=h;
-float nh=h;newSize.height=nh;camPixelRectVersion2.height=nh;LateUpdate();NonViewportOfGameViewIsTransparent(true);}
+float w=cam.pixelWidth;windowRectAfterResize.width=w;
+newSize.width=w;camPixelRectVersion2.width=w;
+float h=cam.pixelHeight;windowRectAfterResize.height=h;
+newSize.height=h;camPixelRectVersion2.height=h;LateUpdate();NonViewportOfGameViewIsTransparent(true);}
 
 /// <summary>
 /// Hidden borders stay hidden: any request to show an object is turned off while bordersVisibility
@@ -98,7 +98,7 @@ public static bool OrientationChanged{get{return !(pastOrientation==originalOrie
 /// floor is at least 1 px. In the editor it also rejects rects that start outside or are larger
 /// than the screen. A rejected call changes nothing, not even newSize.
 /// </summary>
-void resize(int x,int y,int w,int h){var mpf=pixelsInBorder-1;if(pixelsInBorder<=1)mpf=1;if(x<0||y<0||w<mpf||h<mpf)return;if(Application.isEditor){if(x>=screenResolution.x||y>=screenResolution.y||w>screenResolution.x||h>screenResolution.y)return;}
+void resize(int x,int y,int w,int h){var minimumSide=pixelsInBorder-1;if(pixelsInBorder<=1)minimumSide=1;if(x<0||y<0||w<minimumSide||h<minimumSide)return;if(Application.isEditor){if(x>=screenResolution.x||y>=screenResolution.y||w>screenResolution.x||h>screenResolution.y)return;}
 // Android window attributes may only be changed on the UI thread, so the work is posted through
 // runOnUiThread. The window and attributes objects are cached after the first call and reused.
 // Exceptions are printed, not rethrown, so a failed native call leaves the Unity-side rect update
@@ -121,9 +121,9 @@ Rect viewport=new Rect(x,-(y-screenResolution.y)-h,w,h);camWindowRectFrom0to1=ne
 if(Application.isEditor){
 cam.pixelRect=viewport;cam.rect=new Rect(cam.pixelRect.x/screenResolution.x,cam.pixelRect.y/screenResolution.y,cam.pixelRect.width/screenResolution.x,cam.pixelRect.height/screenResolution.y);
 }
-// newSize and GetWindowRectAfterResize always end up equal to the accepted rect, so the drag code
+// newSize and windowRectAfterResize always end up equal to the accepted rect, so the drag code
 // sees no pending change after a successful resize.
-newSize=new Rect(x,y,w,h);GetWindowRectAfterResize.x=x;GetWindowRectAfterResize.y=y;GetWindowRectAfterResize.width=w;GetWindowRectAfterResize.height=h;}
+newSize=new Rect(x,y,w,h);windowRectAfterResize.x=x;windowRectAfterResize.y=y;windowRectAfterResize.width=w;windowRectAfterResize.height=h;}
 
 static void SetOriginalOrientation(){originalOrientation=Input.deviceOrientation;}
 static void SetPastOrientation(){pastOrientation=Input.deviceOrientation;}
@@ -131,11 +131,11 @@ static void SetPastOrientation(){pastOrientation=Input.deviceOrientation;}
 void FillBars(){var lightGrey=new Color(.5f,.5f,.5f,.5f);var
 white=new Color(1,1,1,.5f);var
 Black=new Color(0,0,0,1);var White=new Color(1,1,1,1);var
-Trans=Color.clear;DefaultTexture=new Texture2D(3,3);DefaultTexture.SetPixels(new Color[]{lightGrey,lightGrey,lightGrey,lightGrey,white,lightGrey,lightGrey,lightGrey,lightGrey});DefaultMaximizeButtonTexture=new Texture2D(3,3);DefaultMaximizeButtonTexture.SetPixels(new Color[]{Black,Black,Black,Black,White,Black,Black,Black,Black});var cbz=(int)pixelsInBorder;
+Trans=Color.clear;DefaultTexture=new Texture2D(3,3);DefaultTexture.SetPixels(new Color[]{lightGrey,lightGrey,lightGrey,lightGrey,white,lightGrey,lightGrey,lightGrey,lightGrey});DefaultMaximizeButtonTexture=new Texture2D(3,3);DefaultMaximizeButtonTexture.SetPixels(new Color[]{Black,Black,Black,Black,White,Black,Black,Black,Black});var closeSize=(int)pixelsInBorder;
 // The close icon is a transparent square of border size with both diagonals drawn in black.
-DefaultCloseButtonTexture=new Texture2D(cbz,cbz);for(int
-cbx=0;cbx<cbz;cbx++)for(int cby=0;cby<cbz;cby++){DefaultCloseButtonTexture.SetPixel(cbx,cby,Color.clear);}for(int
-cbx=0;cbx<cbz;cbx++){DefaultCloseButtonTexture.SetPixel(cbx,cbx,Color.black);DefaultCloseButtonTexture.SetPixel(cbz-1-cbx,cbx,Color.black);}DefaultCloseButtonTexture.filterMode=FilterMode.Trilinear;DefaultCloseButtonTexture.Apply();DefaultCenterAndShrinkButtonTexture=new Texture2D(6,6);DefaultCenterAndShrinkButtonTexture.SetPixels(0,0,6, 1,new
+DefaultCloseButtonTexture=new Texture2D(closeSize,closeSize);for(int
+x=0;x<closeSize;x++)for(int y=0;y<closeSize;y++){DefaultCloseButtonTexture.SetPixel(x,y,Color.clear);}for(int
+x=0;x<closeSize;x++){DefaultCloseButtonTexture.SetPixel(x,x,Color.black);DefaultCloseButtonTexture.SetPixel(closeSize-1-x,x,Color.black);}DefaultCloseButtonTexture.filterMode=FilterMode.Trilinear;DefaultCloseButtonTexture.Apply();DefaultCenterAndShrinkButtonTexture=new Texture2D(6,6);DefaultCenterAndShrinkButtonTexture.SetPixels(0,0,6, 1,new
 Color[]{Trans,Trans,Trans,Trans,Trans,Trans});DefaultCenterAndShrinkButtonTexture.SetPixels(0,1,6, 1,new
 Color[]{Trans,Black,Black,Black,Black,Trans});DefaultCenterAndShrinkButtonTexture.SetPixels(0,2,6, 1,new
 Color[]{Trans,Black,White,White,Black,Trans});DefaultCenterAndShrinkButtonTexture.SetPixels(0,3,6, 1,new
@@ -215,9 +215,9 @@ Rect(0,0,1, 1),fingerID);}
 
 void getAndroidXYs(){
 if(Application.isPlaying &&
-Application.platform==RuntimePlatform.Android){debug2("a1");AndroidJavaClass jajc=new AndroidJavaClass("com.unity3d.player.UnityPlayer");debug2("a2");AndroidJavaObject activity=jajc.GetStatic<AndroidJavaObject>("currentActivity");debug2("a3");activity.Call("runOnUiThread",new AndroidJavaRunnable(
-()=>{debug2("a4");AndroidJavaObject jo2=new AndroidJavaObject("android.widget.PopupWindow",activity);debug2("a5 1");jo2.Call("setTouchInterceptor",new
-TouchListener());debug2("a6");jo2.Call("update",0,0,0,0);debug2("a7");}));}
+Application.platform==RuntimePlatform.Android){debug2("a1");AndroidJavaClass unityPlayer=new AndroidJavaClass("com.unity3d.player.UnityPlayer");debug2("a2");AndroidJavaObject activity=unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");debug2("a3");activity.Call("runOnUiThread",new AndroidJavaRunnable(
+()=>{debug2("a4");AndroidJavaObject popupWindow=new AndroidJavaObject("android.widget.PopupWindow",activity);debug2("a5 1");popupWindow.Call("setTouchInterceptor",new
+TouchListener());debug2("a6");popupWindow.Call("update",0,0,0,0);debug2("a7");}));}
 }
 
 /// <summary>
@@ -226,8 +226,8 @@ TouchListener());debug2("a6");jo2.Call("update",0,0,0,0);debug2("a7");}));}
 /// </summary>
 class TouchListener:AndroidJavaProxy{public
 TouchListener():base("android.view.View$OnTouchListener"){}public bool
-onTouch(AndroidJavaObject obj,AndroidJavaObject ev){debug2("at1");var jpc=ev.Call<int>("getPointerCount");debug2("at2");AndroidXYs=new Vector2[jpc];debug2("at3");for(int jpcz=0;jpcz<jpc;jpcz++){debug2("at4");AndroidXYs[jpcz]=new
-Vector2(ev.Call<float>("getX",jpcz),ev.Call<float>("getY",jpcz));debug2("at4 :"+AndroidXYs[jpcz]);}debug2("at5");
+onTouch(AndroidJavaObject obj,AndroidJavaObject ev){debug2("at1");var pointerCount=ev.Call<int>("getPointerCount");debug2("at2");AndroidXYs=new Vector2[pointerCount];debug2("at3");for(int pointerIndex=0;pointerIndex<pointerCount;pointerIndex++){debug2("at4");AndroidXYs[pointerIndex]=new
+Vector2(ev.Call<float>("getX",pointerIndex),ev.Call<float>("getY",pointerIndex));debug2("at4 :"+AndroidXYs[pointerIndex]);}debug2("at5");
 return true;}}
 
 /// <summary>
@@ -237,8 +237,8 @@ return true;}}
 Vector2 pointerPosition(Rect viewportRegion,int fingerID){if(Input.touches.Length>0){foreach(Touch
 touch in Input.touches){var v=touch.position;v=cam.ScreenToViewportPoint(new Vector3(v.x,v.y,transform.TransformPoint(far).z));
 var
-inViewport=viewportRegion.x<=v.x&&v.x<=viewportRegion.x+viewportRegion.width&&viewportRegion.y<=v.y&&v.y<=viewportRegion.y+viewportRegion.height;if(inViewport&&touch.fingerId==fingerID){tltouch=cam.ScreenToViewportPoint(touch.position);return tltouch=new
-Vector2(tltouch.x*camPixelRectVersion2.width,(1-tltouch.y)*camPixelRectVersion2.height)+new
+inViewport=viewportRegion.x<=v.x&&v.x<=viewportRegion.x+viewportRegion.width&&viewportRegion.y<=v.y&&v.y<=viewportRegion.y+viewportRegion.height;if(inViewport&&touch.fingerId==fingerID){topLeftTouch=cam.ScreenToViewportPoint(touch.position);return topLeftTouch=new
+Vector2(topLeftTouch.x*camPixelRectVersion2.width,(1-topLeftTouch.y)*camPixelRectVersion2.height)+new
 Vector2(camPixelRectVersion2.x,camPixelRectVersion2.y);}}}else if(!disableMouse){Vector3
 v1=displayPointerPosition;
 // In edit mode Input.mousePosition is not updated, so the OnGUI event position is used, flipped
@@ -301,7 +301,7 @@ displayPointer){return hitTest(new Rect(t.position.x,t.position.y
 /// </summary>
 Rect VPRectToPixelRect(Rect
 viewportRegion){return new
-Rect(viewportRegion.x*GetWindowRectAfterResize.width+GetWindowRectAfterResize.x,(1-viewportRegion.y-viewportRegion.height)*GetWindowRectAfterResize.height+GetWindowRectAfterResize.y,viewportRegion.width*GetWindowRectAfterResize.width,viewportRegion.height*GetWindowRectAfterResize.height);}
+Rect(viewportRegion.x*windowRectAfterResize.width+windowRectAfterResize.x,(1-viewportRegion.y-viewportRegion.height)*windowRectAfterResize.height+windowRectAfterResize.y,viewportRegion.width*windowRectAfterResize.width,viewportRegion.height*windowRectAfterResize.height);}
 Rect VPRectToPixelRect2(Rect
 viewportRegion){return new
 Rect(viewportRegion.x*displayScreenResolution.x,(1-viewportRegion.y-viewportRegion.height)*displayScreenResolution.y,viewportRegion.width*displayScreenResolution.x,viewportRegion.height*displayScreenResolution.y);}
@@ -347,7 +347,7 @@ return hitTest(r,cam.ScreenToViewportPoint(new Vector3(v.x,v.y,transform.Transfo
 	// through the camera.
 	if(!Application.isEditor){if(Application.platform==RuntimePlatform.WindowsPlayer
 	|| Application.platform==RuntimePlatform.LinuxPlayer)return
-	hitTest(VPRectToPixelRect(v),new Vector2(v1.x+GetWindowRectAfterResize.x,GetWindowRectAfterResize.y+GetWindowRectAfterResize.height-v1.y));}
+	hitTest(VPRectToPixelRect(v),new Vector2(v1.x+windowRectAfterResize.x,windowRectAfterResize.y+windowRectAfterResize.height-v1.y));}
 	return hitTest(v,cam.ScreenToViewportPoint(new Vector3(v1.x,v1.y,transform.TransformPoint(far).z)));}return
 	false;}
 
@@ -444,7 +444,7 @@ return hitTest(r,cam.ScreenToViewportPoint(new Vector3(v.x,v.y,transform.Transfo
 	Application.platform==RuntimePlatform.Android){cm1=cam.ScreenToViewportPoint(new
 	Vector3(pixelsInBorder,cam.pixelRect.height-pixelsInBorder,0));cm1=new
 	Vector3(cm1.x,1-cm1.y, cm1.z);}else cm1=new
-	Vector3(pixelsInBorder/GetWindowRectAfterResize.width,pixelsInBorder/GetWindowRectAfterResize.height,cm1.z);
+	Vector3(pixelsInBorder/windowRectAfterResize.width,pixelsInBorder/windowRectAfterResize.height,cm1.z);
 	return cm1;}}
 
 	void
@@ -534,33 +534,33 @@ if(Application.isEditor &&
 	else{print("displayScreenResolution:"+displayScreenResolution);resize(0,0,(int)displayScreenResolution.x,(int)displayScreenResolution.y);}
 	// Copying newSize into camPixelRectVersion2 right after maximizing means the drag code below
 	// finds no difference and does not resize again this frame.
-	UnMinimize();size=SizeClass.Maximized;camPixelRectVersion2=newSize;}if(minimized=youClickedGUITexture(minimizeGUITexture))Minimize();if(youClickedGUITexture(closeGUITexture))Application.Quit();if((int)size!=(int)SizeClass.Minimized){try{bool x;
+	UnMinimize();size=SizeClass.Maximized;camPixelRectVersion2=newSize;}if(minimized=youClickedGUITexture(minimizeGUITexture))Minimize();if(youClickedGUITexture(closeGUITexture))Application.Quit();if((int)size!=(int)SizeClass.Minimized){try{bool mouseReleased;
 {var
 v=v2NaN;
 // The title-bar drag stores the offset from the pointer to the window's top-left, so the window
 // moves with the pointer without jumping. Width and height stay those of the window at press time.
-// OVP spans -2..2, well beyond the 0..1 view, so a drag keeps tracking after the pointer leaves
+// outerViewport spans -2..2, well beyond the 0..1 view, so a drag keeps tracking after the pointer leaves
 // the window.
-if(pointerDown(0,TitleBar,ref fingerIDTB)){v=pointerPosition(OVP,fingerIDTB);mousePositionOnDownTBDifference=v-new
-Vector2(camPixelRectVersion2.x, camPixelRectVersion2.y);TBvpWasPressed=true;}DevicePointerDraggedAtTB=pointerDragged(0,OVP,fingerIDTB);if(fingerIDTB >=0 && DevicePointerDraggedAtTB && TBvpWasPressed){v=pointerPosition(OVP,fingerIDTB);if(pastMousePositionOnDownTB!=v){var
+if(pointerDown(0,TitleBar,ref fingerIDTB)){v=pointerPosition(outerViewport,fingerIDTB);mousePositionOnDownTBDifference=v-new
+Vector2(camPixelRectVersion2.x, camPixelRectVersion2.y);TBvpWasPressed=true;}DevicePointerDraggedAtTB=pointerDragged(0,outerViewport,fingerIDTB);if(fingerIDTB >=0 && DevicePointerDraggedAtTB && TBvpWasPressed){v=pointerPosition(outerViewport,fingerIDTB);if(pastMousePositionOnDownTB!=v){var
 w=new
 Vector2(v.x-mousePositionOnDownTBDifference.x,v.y-mousePositionOnDownTBDifference.y);newSize=new
-Rect(Mathf.RoundToInt(w.x), Mathf.RoundToInt(w.y), (int)camPixelRectVersion2.width, (int)camPixelRectVersion2.height);}pastMousePositionOnDownTB=v;}x=(Input.touches.Length==0 && Input.GetMouseButtonUp(0));if(x ||
+Rect(Mathf.RoundToInt(w.x), Mathf.RoundToInt(w.y), (int)camPixelRectVersion2.width, (int)camPixelRectVersion2.height);}pastMousePositionOnDownTB=v;}mouseReleased=(Input.touches.Length==0 && Input.GetMouseButtonUp(0));if(mouseReleased ||
 pointerUp(0,fingerIDTB)){TBvpWasPressed=false;fingerIDTB=-1;mousePositionOnDownTBDifference=v2NaN;}}{var
 w=Vector2.zero;
 // The bottom-right drag keeps the offset from the pointer to the bottom-right corner and only
 // changes width and height. Negative results are clamped to 0, and a zero size is not applied.
 var v=v2NaN;if(pointerDown(0,BottomRightCorner,ref
-fingerIDBR)){BRvpWasPressed=true;v=pointerPosition(OVP,fingerIDBR);mousePositionOnDownBRDifference=new
-Vector2(camPixelRectVersion2.x+camPixelRectVersion2.width,camPixelRectVersion2.y+camPixelRectVersion2.height)-v;}DevicePointerDraggedAtBR=pointerDragged(0,OVP,fingerIDBR);if(fingerIDBR >=0 && DevicePointerDraggedAtBR && BRvpWasPressed){v=pointerPosition(OVP,fingerIDBR);w=new
-Vector2(v.x-camPixelRectVersion2.x+mousePositionOnDownBRDifference.x,v.y-camPixelRectVersion2.y+mousePositionOnDownBRDifference.y);if(w.x<0)w.x=0;if(w.y<0)w.y=0;if(w!=Vector2.zero && pastMousePositionOnDownBR!=v){newSize.width=w.x;newSize.height=w.y;}pastMousePositionOnDownBR=v;}if(x || pointerUp(0,fingerIDBR)){BRvpWasPressed=false;mousePositionOnDownBRDifference=v2NaN;fingerIDBR=-1;}}{var
+fingerIDBR)){BRvpWasPressed=true;v=pointerPosition(outerViewport,fingerIDBR);mousePositionOnDownBRDifference=new
+Vector2(camPixelRectVersion2.x+camPixelRectVersion2.width,camPixelRectVersion2.y+camPixelRectVersion2.height)-v;}DevicePointerDraggedAtBR=pointerDragged(0,outerViewport,fingerIDBR);if(fingerIDBR >=0 && DevicePointerDraggedAtBR && BRvpWasPressed){v=pointerPosition(outerViewport,fingerIDBR);w=new
+Vector2(v.x-camPixelRectVersion2.x+mousePositionOnDownBRDifference.x,v.y-camPixelRectVersion2.y+mousePositionOnDownBRDifference.y);if(w.x<0)w.x=0;if(w.y<0)w.y=0;if(w!=Vector2.zero && pastMousePositionOnDownBR!=v){newSize.width=w.x;newSize.height=w.y;}pastMousePositionOnDownBR=v;}if(mouseReleased || pointerUp(0,fingerIDBR)){BRvpWasPressed=false;mousePositionOnDownBRDifference=v2NaN;fingerIDBR=-1;}}{var
 v=v2NaN;if(pointerDown(0,TopRightCorner,ref
 fingerIDTR))
 {TRvpWasPressed=true;
 v=
-pastMousePositionOnDownTR=pointerPosition(OVP,fingerIDTR);
+pastMousePositionOnDownTR=pointerPosition(outerViewport,fingerIDTR);
 mousePositionOnDownTRDifference=new
-Vector2(camPixelRectVersion2.x+camPixelRectVersion2.width,camPixelRectVersion2.y)-v;}DevicePointerDraggedAtTR=pointerDragged(0,OVP,fingerIDTR);if(fingerIDTR >=0 && DevicePointerDraggedAtTR && TRvpWasPressed){v=pointerPosition(OVP,fingerIDTR);
+Vector2(camPixelRectVersion2.x+camPixelRectVersion2.width,camPixelRectVersion2.y)-v;}DevicePointerDraggedAtTR=pointerDragged(0,outerViewport,fingerIDTR);if(fingerIDTR >=0 && DevicePointerDraggedAtTR && TRvpWasPressed){v=pointerPosition(outerViewport,fingerIDTR);
 var
 wx=v.x-camPixelRectVersion2.x+mousePositionOnDownTRDifference.x;if(wx<0)wx=0;var
 hy=camPixelRectVersion2.y+camPixelRectVersion2.height;
@@ -570,53 +570,53 @@ if(wx>0 && hy>0 && pastMousePositionOnDownTR!=v){newSize.y=(int)Mathf.Clamp(v.y+
 	wx
 	;newSize.height=
 	hy
-	-newSize.y;}pastMousePositionOnDownTR=v;}if(x || pointerUp(0,fingerIDTR))
+	-newSize.y;}pastMousePositionOnDownTR=v;}if(mouseReleased || pointerUp(0,fingerIDTR))
 {TRvpWasPressed=false;mousePositionOnDownTRDifference=v2NaN;fingerIDTR=-1;}}{var
 v=v2NaN;if(pointerDown(0,TopLeftCorner,ref
 fingerIDTL))
-{TLvpWasPressed=true;v=pointerPosition(OVP,fingerIDTL);mousePositionOnDownTLDifference=v-new
-Vector2(camPixelRectVersion2.x,camPixelRectVersion2.y);}DevicePointerDraggedAtTL=pointerDragged(0,OVP,fingerIDTL);if(fingerIDTL >=0 && DevicePointerDraggedAtTL && TLvpWasPressed){v=pointerPosition(OVP,fingerIDTL);
+{TLvpWasPressed=true;v=pointerPosition(outerViewport,fingerIDTL);mousePositionOnDownTLDifference=v-new
+Vector2(camPixelRectVersion2.x,camPixelRectVersion2.y);}DevicePointerDraggedAtTL=pointerDragged(0,outerViewport,fingerIDTL);if(fingerIDTL >=0 && DevicePointerDraggedAtTL && TLvpWasPressed){v=pointerPosition(outerViewport,fingerIDTL);
 var
 cx=camPixelRectVersion2.x+camPixelRectVersion2.width;var
 cy=camPixelRectVersion2.y+camPixelRectVersion2.height;
 // The top-left drag moves the origin and keeps the opposite corner (cx, cy) fixed, so width and
 // height shrink by exactly what x and y grow.
-if(pastMousePositionOnDownTL!=v){newSize.x=v.x-mousePositionOnDownTLDifference.x;newSize.y=v.y-mousePositionOnDownTLDifference.y;newSize.width=cx-newSize.x;newSize.height=cy-newSize.y;}pastMousePositionOnDownTL=v;}if(x || pointerUp(0,fingerIDTL)){TLvpWasPressed=false;mousePositionOnDownTLDifference=v2NaN;fingerIDTL=-1;}}{var
+if(pastMousePositionOnDownTL!=v){newSize.x=v.x-mousePositionOnDownTLDifference.x;newSize.y=v.y-mousePositionOnDownTLDifference.y;newSize.width=cx-newSize.x;newSize.height=cy-newSize.y;}pastMousePositionOnDownTL=v;}if(mouseReleased || pointerUp(0,fingerIDTL)){TLvpWasPressed=false;mousePositionOnDownTLDifference=v2NaN;fingerIDTL=-1;}}{var
 v=v2NaN;if(pointerDown(0,BottomLeftCorner,ref
-fingerIDBL)){BLvpWasPressed=true;v=pointerPosition(OVP,fingerIDBL);mousePositionOnDownBLDifference=new
-Vector2(v.x-camPixelRectVersion2.x,camPixelRectVersion2.y+camPixelRectVersion2.height-v.y);}DevicePointerDraggedAtBL=pointerDragged(0,OVP,fingerIDBL);if(fingerIDBL >=0 && DevicePointerDraggedAtBL && BLvpWasPressed){v=pointerPosition(OVP,fingerIDBL);var
+fingerIDBL)){BLvpWasPressed=true;v=pointerPosition(outerViewport,fingerIDBL);mousePositionOnDownBLDifference=new
+Vector2(v.x-camPixelRectVersion2.x,camPixelRectVersion2.y+camPixelRectVersion2.height-v.y);}DevicePointerDraggedAtBL=pointerDragged(0,outerViewport,fingerIDBL);if(fingerIDBL >=0 && DevicePointerDraggedAtBL && BLvpWasPressed){v=pointerPosition(outerViewport,fingerIDBL);var
 cx=camPixelRectVersion2.x+camPixelRectVersion2.width;if(pastMousePositionOnDownBL!=v){newSize.x=v.x-mousePositionOnDownBLDifference.x;
 // The bottom-left drag keeps the right edge fixed through cx, and the height follows the pointer
 // relative to the current top.
-newSize.width=cx-newSize.x;newSize.height=v.y-newSize.y+mousePositionOnDownBLDifference.y;}pastMousePositionOnDownBL=v;}if(x || pointerUp(0,fingerIDBL)){BLvpWasPressed=false;mousePositionOnDownBLDifference=v2NaN;fingerIDBL=-1;}}{var
+newSize.width=cx-newSize.x;newSize.height=v.y-newSize.y+mousePositionOnDownBLDifference.y;}pastMousePositionOnDownBL=v;}if(mouseReleased || pointerUp(0,fingerIDBL)){BLvpWasPressed=false;mousePositionOnDownBLDifference=v2NaN;fingerIDBL=-1;}}{var
 v=v2NaN;if(pointerDown(0,TopBorder,ref
 fingerIDT)){
-TvpWasPressed=true;v=pointerPosition(OVP,fingerIDT);mousePositionOnDownTDifference=new
-Vector2(camPixelRectVersion2.x+camPixelRectVersion2.width,camPixelRectVersion2.y)-v;}DevicePointerDraggedAtT=pointerDragged(0,OVP,fingerIDT);if(fingerIDT >=0 && DevicePointerDraggedAtT && TvpWasPressed){v=pointerPosition(OVP,fingerIDT);var
+TvpWasPressed=true;v=pointerPosition(outerViewport,fingerIDT);mousePositionOnDownTDifference=new
+Vector2(camPixelRectVersion2.x+camPixelRectVersion2.width,camPixelRectVersion2.y)-v;}DevicePointerDraggedAtT=pointerDragged(0,outerViewport,fingerIDT);if(fingerIDT >=0 && DevicePointerDraggedAtT && TvpWasPressed){v=pointerPosition(outerViewport,fingerIDT);var
 cy=camPixelRectVersion2.y+camPixelRectVersion2.height;if(pastMousePositionOnDownT!=v){newSize.y=v.y+mousePositionOnDownTDifference.y;
 	// The top border only moves the top edge; the bottom edge cy stays fixed.
-	newSize.height=cy-newSize.y;}pastMousePositionOnDownT=v;}if(x || pointerUp(0,fingerIDT)){TvpWasPressed=false;mousePositionOnDownTDifference=v2NaN;fingerIDT=-1;}}{var
-v=v2NaN;if(pointerDown(0,BottomBorder,ref fingerIDB)){BvpWasPressed=true;v=pointerPosition(OVP,fingerIDB);mousePositionOnDownBDifference=new
-Vector2(0,camPixelRectVersion2.y+camPixelRectVersion2.height-v.y);}DevicePointerDraggedAtB=pointerDragged(0,OVP,fingerIDB);if(fingerIDB >=0 && DevicePointerDraggedAtB && BvpWasPressed){v=pointerPosition(OVP,fingerIDB);if(pastMousePositionOnDownB!=v){
+	newSize.height=cy-newSize.y;}pastMousePositionOnDownT=v;}if(mouseReleased || pointerUp(0,fingerIDT)){TvpWasPressed=false;mousePositionOnDownTDifference=v2NaN;fingerIDT=-1;}}{var
+v=v2NaN;if(pointerDown(0,BottomBorder,ref fingerIDB)){BvpWasPressed=true;v=pointerPosition(outerViewport,fingerIDB);mousePositionOnDownBDifference=new
+Vector2(0,camPixelRectVersion2.y+camPixelRectVersion2.height-v.y);}DevicePointerDraggedAtB=pointerDragged(0,outerViewport,fingerIDB);if(fingerIDB >=0 && DevicePointerDraggedAtB && BvpWasPressed){v=pointerPosition(outerViewport,fingerIDB);if(pastMousePositionOnDownB!=v){
 // The bottom border only changes height, measured from the unchanged top.
-newSize.height=v.y+mousePositionOnDownBDifference.y-newSize.y;}pastMousePositionOnDownB=v;}if(x || pointerUp(0,fingerIDB)){BvpWasPressed=false;mousePositionOnDownBDifference=v2NaN;fingerIDB=-1;}}{var
+newSize.height=v.y+mousePositionOnDownBDifference.y-newSize.y;}pastMousePositionOnDownB=v;}if(mouseReleased || pointerUp(0,fingerIDB)){BvpWasPressed=false;mousePositionOnDownBDifference=v2NaN;fingerIDB=-1;}}{var
 v=v2NaN;if(pointerDown(0 ,LeftBorder ,ref
-fingerIDL)){LvpWasPressed=true;v=pointerPosition(OVP,fingerIDL);mousePositionOnDownLDifference=v-new
-Vector2(camPixelRectVersion2.x,camPixelRectVersion2.y);}DevicePointerDraggedAtL=pointerDragged(0,OVP,fingerIDL);if(fingerIDL >=0 && DevicePointerDraggedAtL && LvpWasPressed){v=pointerPosition(OVP,fingerIDL);var
+fingerIDL)){LvpWasPressed=true;v=pointerPosition(outerViewport,fingerIDL);mousePositionOnDownLDifference=v-new
+Vector2(camPixelRectVersion2.x,camPixelRectVersion2.y);}DevicePointerDraggedAtL=pointerDragged(0,outerViewport,fingerIDL);if(fingerIDL >=0 && DevicePointerDraggedAtL && LvpWasPressed){v=pointerPosition(outerViewport,fingerIDL);var
 cx=camPixelRectVersion2.x+camPixelRectVersion2.width;
 // The left border moves x and keeps the right edge fixed.
-if(pastMousePositionOnDownL!=v){newSize.x=v.x-mousePositionOnDownLDifference.x;newSize.width=cx-newSize.x;}pastMousePositionOnDownL=v;}if(x || pointerUp(0,fingerIDL)){LvpWasPressed=false;mousePositionOnDownLDifference=v2NaN;fingerIDL=-1;}}{var
-v=v2NaN;if(pointerDown(0,RightBorder,ref fingerIDR)){RvpWasPressed=true;v=pointerPosition(OVP,fingerIDR);mousePositionOnDownRDifference=new
-Vector2(camPixelRectVersion2.x+camPixelRectVersion2.width,camPixelRectVersion2.y)-v;}DevicePointerDraggedAtR=pointerDragged(0,OVP,fingerIDR);if(fingerIDR >=0 && DevicePointerDraggedAtR && RvpWasPressed){v=pointerPosition(OVP,fingerIDR);var
+if(pastMousePositionOnDownL!=v){newSize.x=v.x-mousePositionOnDownLDifference.x;newSize.width=cx-newSize.x;}pastMousePositionOnDownL=v;}if(mouseReleased || pointerUp(0,fingerIDL)){LvpWasPressed=false;mousePositionOnDownLDifference=v2NaN;fingerIDL=-1;}}{var
+v=v2NaN;if(pointerDown(0,RightBorder,ref fingerIDR)){RvpWasPressed=true;v=pointerPosition(outerViewport,fingerIDR);mousePositionOnDownRDifference=new
+Vector2(camPixelRectVersion2.x+camPixelRectVersion2.width,camPixelRectVersion2.y)-v;}DevicePointerDraggedAtR=pointerDragged(0,outerViewport,fingerIDR);if(fingerIDR >=0 && DevicePointerDraggedAtR && RvpWasPressed){v=pointerPosition(outerViewport,fingerIDR);var
 wx=v.x-camPixelRectVersion2.x+mousePositionOnDownRDifference.x;if(wx<0)wx=0;var
 hy=camPixelRectVersion2.y+camPixelRectVersion2.height;
 // The right border only changes width, and only when it would stay positive.
 if(wx>0 && hy>0 && pastMousePositionOnDownR!=v)
-{newSize.width=wx;}pastMousePositionOnDownR=v;}if(x || pointerUp(0,fingerIDR)){RvpWasPressed=false;mousePositionOnDownRDifference=v2NaN;fingerIDR=-1;}}var
-isdrg=camPixelRectVersion2!=newSize;
+{newSize.width=wx;}pastMousePositionOnDownR=v;}if(mouseReleased || pointerUp(0,fingerIDR)){RvpWasPressed=false;mousePositionOnDownRDifference=v2NaN;fingerIDR=-1;}}var
+sizeChanged=camPixelRectVersion2!=newSize;
 bool
-phswm=true;if(Application.isEditor &&
-!pointerIsInsideGameView)phswm=false;if(isdrg && phswm){
+resizeAllowed=true;if(Application.isEditor &&
+!pointerIsInsideGameView)resizeAllowed=false;if(sizeChanged && resizeAllowed){
 // The window is only resized when the mouse actually moved since last frame, or when touches are
 // present on two frames running. This avoids re-applying the same rect every frame.
 if(displayPointerPosition!=previousPointerPosition
@@ -629,10 +629,10 @@ size=SizeClass.Resized;
 resize((int)newSize.x,(int)newSize.y,(int)newSize.width,(int)newSize.height);
 }
 }
-// A size that resize did not take (negative, NaN from a pointer outside OVP, or too small) is
+// A size that resize did not take (negative, NaN from a pointer outside outerViewport, or too small) is
 // dropped, so the next drag starts from the window as it is.
 if(newSize.x<0 || newSize.y<0 || newSize.width<0 ||
-	newSize.height<0 || newSize!=GetWindowRectAfterResize)newSize=camPixelRectVersion2;
+	newSize.height<0 || newSize!=windowRectAfterResize)newSize=camPixelRectVersion2;
 else	camPixelRectVersion2=newSize;
 }catch(Exception e){print(e);}}
 // Must run last, so that next frame's movement check compares against this frame's pointer and
@@ -699,7 +699,7 @@ GetUnityEditorWindow(){return IntPtr.Zero;}
 	OnGameViewMouseDown=editor&&(etype==EventType.MouseDown);OnGameViewMouseDrag=editor&&(etype==EventType.MouseDrag);OnGameViewMouseUp=editor&&(etype==EventType.MouseUp);OnGameViewMouseMove=editor&&(etype==EventType.MouseMove);
 	}
 
-	void og(){if(!gui)return;GUI.color=Color.red;var
+	void DebugGUI(){if(!gui)return;GUI.color=Color.red;var
 x=350;var
 y=200;
 	if(Application.platform==RuntimePlatform.Android &&
@@ -708,12 +708,10 @@ y=200;
 	Rect(x,y,400,200),scrollPosition,new Rect(0, 0, screenResolution.x *
 	2, screenResolution.y * 2), true, true);var
 	touchesString=string.Empty;foreach(Touch t in
-		Input.touches){var
-		ts=touchesString;touchesString=ts+nl+""+t.fingerId+":"+t.position+":"+t.phase;}var
-		dstr=string.Empty;dstr=Time.time+nl+"Input.mousePosition:"+Input.mousePosition;dstr+=nl+"touchphases:"+touchesString;var
-		ts2=dstr;dstr=ts2+nl+"EventcurrentmousePosition:"+EventcurrentmousePosition;GUI.Label(new
+		Input.touches){touchesString+=nl+""+t.fingerId+":"+t.position+":"+t.phase;}var
+		dstr=string.Empty;dstr=Time.time+nl+"Input.mousePosition:"+Input.mousePosition;dstr+=nl+"touchphases:"+touchesString;dstr+=nl+"EventcurrentmousePosition:"+EventcurrentmousePosition;GUI.Label(new
 	Rect(25, 25, screenResolution.x * 2, screenResolution.y * 2),"" + nl +"Input.mousePosition:"+Input.mousePosition+nl+"Event.current.mousePosition:"+Event.current.mousePosition+nl
-+"cam.rect:"+cam.rect+nl+"cam.pixelRect:"+cam.pixelRect+nl+"GetWindowRectAfterResize:"+GetWindowRectAfterResize+nl+"pixelsInBorder:"+pixelsInBorder+nl+"cm:"+cm+nl+"cm.x:"+cm.x+nl+"cm.y:"+cm.y+nl+"LeftBorder:"+LeftBorder.transform.localScale.x+":"+LeftBorder.transform.localScale.x+nl+"pixelsInBorder/GetWindowRectAfterResize.width:"+(pixelsInBorder/GetWindowRectAfterResize.width)+nl+"pixelsInBorder/GetWindowRectAfterResize.height:"+(pixelsInBorder/GetWindowRectAfterResize.height)+nl+"GetSystemDpi:"+GetSystemDpi()+nl+"GetRealSystemDpi:"+GetRealSystemDpi()+nl+"touchphases:"+touchesString
++"cam.rect:"+cam.rect+nl+"cam.pixelRect:"+cam.pixelRect+nl+"GetWindowRectAfterResize:"+windowRectAfterResize+nl+"pixelsInBorder:"+pixelsInBorder+nl+"cm:"+cm+nl+"cm.x:"+cm.x+nl+"cm.y:"+cm.y+nl+"LeftBorder:"+LeftBorder.transform.localScale.x+":"+LeftBorder.transform.localScale.x+nl+"pixelsInBorder/GetWindowRectAfterResize.width:"+(pixelsInBorder/windowRectAfterResize.width)+nl+"pixelsInBorder/GetWindowRectAfterResize.height:"+(pixelsInBorder/windowRectAfterResize.height)+nl+"GetSystemDpi:"+GetSystemDpi()+nl+"GetRealSystemDpi:"+GetRealSystemDpi()+nl+"touchphases:"+touchesString
 +nl+"displayPointerPosition:"+displayPointerPosition);GUI.EndScrollView();}
 
 /// <summary>
