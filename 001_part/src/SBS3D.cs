@@ -36,7 +36,7 @@ class SBS3D : MonoBehaviour {
 
 	float focusUsingThisAngleOffset = 0;
 	bool setAnglesAndXs = false;
-	string focusUsingThisAngleOffsetString1 = "7";
+	string focusUsingThisAngleOffsetString = "7";
 	string interaxial_String = "0.02";
 	static DeviceOrientation pastOrientation;
 	
@@ -179,10 +179,10 @@ class SBS3D : MonoBehaviour {
 			widthInInches = Screen.width / GetSystemDpi().x; 
 			// Angle in degrees subtended at the sweet spot by the screen, widened by half the eye
 			// spacing on each side, plus a fixed offset.
-			float adjustIFOV = (57.29578f) * (Mathf.Atan((widthInInches/2 + inchesBetweenEyesOfStereoCameras/2)/SweetSpotInInches) + Mathf.Atan((widthInInches/2 - inchesBetweenEyesOfStereoCameras/2)/SweetSpotInInches)) + angleOffsetToMakeCameraAngleIntersectWithViewerAngle;
+			float adjustIFOV = Mathf.Rad2Deg * (Mathf.Atan((widthInInches/2 + inchesBetweenEyesOfStereoCameras/2)/SweetSpotInInches) + Mathf.Atan((widthInInches/2 - inchesBetweenEyesOfStereoCameras/2)/SweetSpotInInches)) + angleOffsetToMakeCameraAngleIntersectWithViewerAngle;
 			
 			//finding the exact point the camera is looking at without viewport and focus adjustments
-			RaycastHit[] hits = Physics.RaycastAll(transform.position, transform.TransformDirection(Mathf.Tan((0.017453292f) * (GetComponent<Camera>().fieldOfView / 2)), 0, 1));
+			RaycastHit[] hits = Physics.RaycastAll(transform.position, transform.TransformDirection(Mathf.Tan(Mathf.Deg2Rad * (GetComponent<Camera>().fieldOfView / 2)), 0, 1));
 			Vector3 hitpoint0 = Vector3.zero;
 			
 			// Prefers the second hit so the first surface on the ray can be skipped; falls back to
@@ -196,7 +196,7 @@ class SBS3D : MonoBehaviour {
 				}
 				catch (System.Exception){
 					try{
-						hits = Physics.RaycastAll(transform.position, transform.TransformDirection(-Mathf.Tan((0.017453292f) * (GetComponent<Camera>().fieldOfView / 2)), 0, 1));
+						hits = Physics.RaycastAll(transform.position, transform.TransformDirection(-Mathf.Tan(Mathf.Deg2Rad * (GetComponent<Camera>().fieldOfView / 2)), 0, 1));
 						hitpoint0 = hits[0].point;
 					}
 					catch (System.Exception)
@@ -224,7 +224,7 @@ class SBS3D : MonoBehaviour {
 
 			// Distance the eyes would move forward so the adjusted field of view covers the same
 			// width as the master's view.
-			float forwardAdjusting = ((Vector3.Distance(hitpoint0, hitpoint1) * Mathf.Sin(0.017453292f * (GetComponent<Camera>().fieldOfView / 2))) / Mathf.Tan(0.017453292f * (adjustIFOV / 2))) - Vector3.Distance(hitpoint0, hitpoint1) * Mathf.Cos(0.017453292f * (GetComponent<Camera>().fieldOfView / 2));
+			float forwardAdjusting = ((Vector3.Distance(hitpoint0, hitpoint1) * Mathf.Sin(Mathf.Deg2Rad * (GetComponent<Camera>().fieldOfView / 2))) / Mathf.Tan(Mathf.Deg2Rad * (adjustIFOV / 2))) - Vector3.Distance(hitpoint0, hitpoint1) * Mathf.Cos(Mathf.Deg2Rad * (GetComponent<Camera>().fieldOfView / 2));
 			if (StereoCamerasZsAreAdjusted) {
 				leftCam.transform.localPosition = new Vector3(leftCam.transform.localPosition.x, leftCam.transform.localPosition.y, -forwardAdjusting);  //the aim is to push both stereo cameras a bit forward
 				rightCam.transform.localPosition = new Vector3(rightCam.transform.localPosition.x, rightCam.transform.localPosition.y, -forwardAdjusting);  //the aim is to push both stereo cameras a bit forward
@@ -266,10 +266,10 @@ class SBS3D : MonoBehaviour {
 	}
 
 	Camera setCullingMask(Camera c, params string[] s) {
-		// The first layer is not masked to 31, so an unknown name (-1) shifts by 31.
+		// An unknown name gives layer -1, and a shift by -1 is a shift by 31.
 		c.cullingMask = 1 << LayerMask.NameToLayer(s [0]);
 		for (int i = 1; i < s.Length; i++) {
-			c.cullingMask |= 1 << (LayerMask.NameToLayer(s [i]) & 31);
+			c.cullingMask |= 1 << LayerMask.NameToLayer(s [i]);
 			//"1 << xx" means "shift the 1-bit left" xx number of positions.
 			//"|"       means "bitwise update", i.e. keep the current bits, turn on/off only certain bits in the expression
 		}
@@ -429,11 +429,11 @@ class SBS3D : MonoBehaviour {
 		}
 	}
 	
-	void OnGUI0 () {
+	void AnglesAndInteraxialGUI () {
 		if (!isStereoCamera && setAnglesAndXs) {
 
-			focusUsingThisAngleOffsetString1 = GUI.TextField(new Rect(10, 10, 200, 100), focusUsingThisAngleOffsetString1, 25);
-			float.TryParse(focusUsingThisAngleOffsetString1, out focusUsingThisAngleOffset);
+			focusUsingThisAngleOffsetString = GUI.TextField(new Rect(10, 10, 200, 100), focusUsingThisAngleOffsetString, 25);
+			float.TryParse(focusUsingThisAngleOffsetString, out focusUsingThisAngleOffset);
 			
 			interaxial_String = GUI.TextField(new Rect(10, 120, 200, 100), interaxial_String, 25);
 			float.TryParse(interaxial_String, out inchesBetweenEyesOfStereoCameras);

@@ -198,6 +198,9 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI * 2F / 360F;
+		public const float Rad2Deg = 1F / Deg2Rad;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
