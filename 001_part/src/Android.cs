@@ -362,7 +362,7 @@ public class Android : MonoBehaviour
 	  private int max = 255;
 	  private void Start()
 	  {
-		Start0();
+		StartFaceDetection();
 	  }
 
 	  public static void HideStatusBar()
@@ -379,10 +379,10 @@ public class Android : MonoBehaviour
 	  }
 
 	  /// <summary>
-	  /// Start0 is not a Unity message name, so Unity never calls it by itself; Start calls it, so the
-	  /// camera is open before OnApplicationQuit.
+	  /// Opens the back camera and starts face detection on its preview; Start calls it, so the camera is
+	  /// open before OnApplicationQuit.
 	  /// </summary>
-	  void Start0()
+	  void StartFaceDetection()
 	  {
 		mCamera = Android.Camera.open();
 		mCamera.setFaceDetectionListener(new MyFaceDetectionListener());
@@ -472,12 +472,12 @@ public class Android : MonoBehaviour
 		facesCount = faces.Length;
 		if (faces.Length > 0)
 		{
-		  AndroidJavaObject o = faces[0].Get<AndroidJavaObject>("leftEye");
-		  LeftEye = new Vector2(o.Get<int>("x"), o.Get<int>("y"));
-		  AndroidJavaObject o1 = faces[0].Get<AndroidJavaObject>("rightEye");
-		  RightEye = new Vector2(o1.Get<int>("x"), o1.Get<int>("y"));
-		  AndroidJavaObject o2 = faces[0].Get<AndroidJavaObject>("mouth");
-		  Mouth = new Vector2(o2.Get<int>("x"), o2.Get<int>("y"));
+		  AndroidJavaObject leftEye = faces[0].Get<AndroidJavaObject>("leftEye");
+		  LeftEye = new Vector2(leftEye.Get<int>("x"), leftEye.Get<int>("y"));
+		  AndroidJavaObject rightEye = faces[0].Get<AndroidJavaObject>("rightEye");
+		  RightEye = new Vector2(rightEye.Get<int>("x"), rightEye.Get<int>("y"));
+		  AndroidJavaObject mouth = faces[0].Get<AndroidJavaObject>("mouth");
+		  Mouth = new Vector2(mouth.Get<int>("x"), mouth.Get<int>("y"));
 		  AndroidJavaObject rect = faces[0].Get<AndroidJavaObject>("rect");
 		  // Converts Android's left/top/right/bottom rect into Unity's x, y, width, height. For
 		  // example, left 10, top 20, right 110, bottom 70 gives Rect(10, 20, 100, 50), in the
