@@ -118,10 +118,10 @@ public class Stereoscopy : MonoBehaviour
 			
 			
 			if(!processed) try {
-				string obj = "com.lge.real3d.Real3D";
-				AndroidJavaClass jcr3d = new AndroidJavaClass(obj);
-				if(r3d == null) r3d = new AndroidJavaObject(obj,holder);
-				r3d.Call<bool>("setReal3DInfo", new object[]{new AndroidJavaObject(obj + "Info", new object[]{true, jcr3d.GetStatic<int>(state ? "REAL3D_TYPE_SS" : "REAL3D_TYPE_NONE"), jcr3d.GetStatic<int>("REAL3D_ORDER_LR")})});
+				string real3dClass = "com.lge.real3d.Real3D";
+				AndroidJavaClass jcr3d = new AndroidJavaClass(real3dClass);
+				if(r3d == null) r3d = new AndroidJavaObject(real3dClass,holder);
+				r3d.Call<bool>("setReal3DInfo", new object[]{new AndroidJavaObject(real3dClass + "Info", new object[]{true, jcr3d.GetStatic<int>(state ? "REAL3D_TYPE_SS" : "REAL3D_TYPE_NONE"), jcr3d.GetStatic<int>("REAL3D_ORDER_LR")})});
 				processed = true;
 			} catch (System.Exception e){print(string.Empty+e);}
 
@@ -145,11 +145,11 @@ public class Stereoscopy : MonoBehaviour
 				processed = true;
 			} catch (System.Exception e){print(string.Empty+e);}
 			
-			string obj2 = "com.s3dv.s3dvsurface.S3DVSurface";
+			string s3dvSurfaceClass = "com.s3dv.s3dvsurface.S3DVSurface";
 			// brand2D is passed as the last argument to every S3DVSurface call below.
 			int brand2D = 0;
 			if(!processed) try {
-				if(s3dvc == null) s3dvc = new AndroidJavaClass(obj2);
+				if(s3dvc == null) s3dvc = new AndroidJavaClass(s3dvSurfaceClass);
 				s3dvc.CallStatic<bool>("set3DMode", new object[]{holder, s3dvc.GetStatic<int>("Brand2D"), s3dvc.GetStatic<int>(state ? "Brand3DVstar" : "Brand2D"), brand2D});
 				processed = true;
 			} catch (System.Exception e){print(string.Empty+e);}
@@ -162,7 +162,7 @@ public class Stereoscopy : MonoBehaviour
 				int Modelinetd = 9;
 				int Modeframe4line = 6;
 				int Modevstar = 5;
-				if(s3dvo == null) s3dvo = new AndroidJavaObject (obj2, new object[]{holder});
+				if(s3dvo == null) s3dvo = new AndroidJavaObject (s3dvSurfaceClass, new object[]{holder});
 				try {
 					s3dvo.Call("SetV3DType", new object[]{Mode2D, state ? Modecheker : Mode2D, brand2D});
 				} catch (System.Exception e){print(string.Empty+e);}
@@ -208,7 +208,7 @@ public class Stereoscopy : MonoBehaviour
 				stereoMaterial.SetTexture("_LeftTex", rtl);
 				stereoMaterial.SetTexture("_RightTex", rtr);
 				// Receives the screen width in pixels, e.g. 1280.0 on a 1280-wide screen.
-				stereoMaterial.SetFloat("_Weave_X", (float)Screen.width);
+				stereoMaterial.SetFloat("_Weave_X", Screen.width);
 				blit = state;
 				processed = true;
 			} catch (System.Exception e){print(string.Empty+e);}

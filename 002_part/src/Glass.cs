@@ -37,15 +37,15 @@ public class Glass : UnityEngine.MonoBehaviour
 
     public float refractivecamnearClipPlane = 0.700f;
 
-    UnityEngine.GameObject go;
+    UnityEngine.GameObject cubemapCameraObject;
 
-    UnityEngine.GameObject go1;
+    UnityEngine.GameObject refractiveCameraObject;
     public virtual void  Start ()
     {
         refractivecam = null;
-        go = null;
+        cubemapCameraObject = null;
         cam = null;
-        go1 = null;
+        refractiveCameraObject = null;
         // 63 sets all six face bits, so the first call renders every face.
         UpdateCubemap(63);
         // Set only after the first render, so the first pair of textures is 2×2 and every later
@@ -60,7 +60,7 @@ public class Glass : UnityEngine.MonoBehaviour
             var faceToRender = UnityEngine.Time.frameCount % 6;
             // One bit per face, cycling every six frames. For example, frame 10 gives face 4 and
             // mask 16.
-            var faceMask = 1 << (faceToRender & 31);
+            var faceMask = 1 << faceToRender;
             UpdateCubemap(faceMask);
         } else {
             UpdateCubemap(63);
@@ -76,18 +76,18 @@ public class Glass : UnityEngine.MonoBehaviour
             UnityEngine.Object.DestroyImmediate(rrtex);
         }
         
-        if (!go) {
-            go = new UnityEngine.GameObject("CubemapCamera", typeof(UnityEngine.Camera));
+        if (!cubemapCameraObject) {
+            cubemapCameraObject = new UnityEngine.GameObject("CubemapCamera", typeof(UnityEngine.Camera));
             // Hidden and never saved, so OnDisable has to destroy these objects and textures
             // itself.
-            go.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
-            go.transform.position = transform.position;
-            go.transform.rotation = UnityEngine.Quaternion.identity;
-            go.AddComponent<UnityEngine.FlareLayer>();
-            cam = (UnityEngine.Camera) go.GetComponent("Camera");
+            cubemapCameraObject.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
+            cubemapCameraObject.transform.position = transform.position;
+            cubemapCameraObject.transform.rotation = UnityEngine.Quaternion.identity;
+            cubemapCameraObject.AddComponent<UnityEngine.FlareLayer>();
+            cam = (UnityEngine.Camera) cubemapCameraObject.GetComponent("Camera");
             cam.CopyFrom(UnityEngine.Camera.main);
             cam.depth = (-110);
-            go.tag = "Untagged";
+            cubemapCameraObject.tag = "Untagged";
             cam.fieldOfView = FOV;
             // Disabled so it renders only through the explicit RenderToCubemap calls.
             cam.enabled = false;
@@ -110,15 +110,15 @@ public class Glass : UnityEngine.MonoBehaviour
         }
         
         // RENDER CHILD FOR REFRACTIVE
-        if (!go1) {
-            go1 = new UnityEngine.GameObject("refractivecam", typeof(UnityEngine.Camera));
-            go1.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
-            go1.transform.position = transform.position;
-            go1.transform.rotation = UnityEngine.Quaternion.identity;
-            refractivecam = (UnityEngine.Camera) go1.GetComponent("Camera");
+        if (!refractiveCameraObject) {
+            refractiveCameraObject = new UnityEngine.GameObject("refractivecam", typeof(UnityEngine.Camera));
+            refractiveCameraObject.hideFlags = (UnityEngine.HideFlags.HideAndDontSave);
+            refractiveCameraObject.transform.position = transform.position;
+            refractiveCameraObject.transform.rotation = UnityEngine.Quaternion.identity;
+            refractivecam = (UnityEngine.Camera) refractiveCameraObject.GetComponent("Camera");
             refractivecam.CopyFrom(UnityEngine.Camera.main);
-            go1.AddComponent<UnityEngine.FlareLayer>();
-            go1.tag = "Untagged";
+            refractiveCameraObject.AddComponent<UnityEngine.FlareLayer>();
+            refractiveCameraObject.tag = "Untagged";
             refractivecam.depth = (-10);
             
             refractivecam.fieldOfView = FOV;  
@@ -149,8 +149,8 @@ public class Glass : UnityEngine.MonoBehaviour
     public virtual void  OnDisable ()
     {
         try {
-            UnityEngine.Object.DestroyImmediate(go);
-            UnityEngine.Object.DestroyImmediate(go1);
+            UnityEngine.Object.DestroyImmediate(cubemapCameraObject);
+            UnityEngine.Object.DestroyImmediate(refractiveCameraObject);
             UnityEngine.Object.DestroyImmediate(rtex);
             UnityEngine.Object.DestroyImmediate(rrtex);
         } catch (System.Exception) {
