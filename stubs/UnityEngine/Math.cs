@@ -59,7 +59,6 @@ namespace UnityEngine {
 		public float x, y, z, w;
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
-		const float Deg = 57.29578f;
 
 		/// <summary>Unity's order: z first, then x, then y.</summary>
 		public static Quaternion Euler(float x, float y, float z) {
@@ -67,7 +66,7 @@ namespace UnityEngine {
 		}
 		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 		static Quaternion Axis(float ax, float ay, float az, float degrees) {
-			double h = degrees / Deg / 2, s = Math.Sin(h);
+			double h = degrees / Mathf.Rad2Deg / 2, s = Math.Sin(h);
 			return new Quaternion((float)(ax * s), (float)(ay * s), (float)(az * s), (float)Math.Cos(h));
 		}
 		public Vector3 eulerAngles {
@@ -80,7 +79,7 @@ namespace UnityEngine {
 			set { this = Euler(value); }
 		}
 		static float Wrap(double radians) {
-			float d = (float)(radians * Deg) % 360;
+			float d = (float)(radians * Mathf.Rad2Deg) % 360;
 			if (d < 0) d += 360;
 			return d >= 360 ? 0 : d;
 		}

@@ -71,7 +71,7 @@ namespace UnityEngine {
 			return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z);
 		}
 		Vector3 ViewDirection(Vector3 viewport) {
-			float t = Mathf.Tan(fieldOfView * .5f / 57.29578f);
+			float t = Mathf.Tan(fieldOfView * .5f / Mathf.Rad2Deg);
 			return new Vector3((viewport.x * 2 - 1) * t * aspect, (viewport.y * 2 - 1) * t, 1);
 		}
 		public Ray ScreenPointToRay(Vector3 p) {
