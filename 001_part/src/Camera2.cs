@@ -631,8 +631,7 @@ resize((int)newSize.x,(int)newSize.y,(int)newSize.width,(int)newSize.height);
 }
 // A size that resize did not take (negative, NaN from a pointer outside outerViewport, or too small) is
 // dropped, so the next drag starts from the window as it is.
-if(newSize.x<0 || newSize.y<0 || newSize.width<0 ||
-	newSize.height<0 || newSize!=windowRectAfterResize)newSize=camPixelRectVersion2;
+if(newSize!=windowRectAfterResize)newSize=camPixelRectVersion2;
 else	camPixelRectVersion2=newSize;
 }catch(Exception e){print(e);}}
 // Must run last, so that next frame's movement check compares against this frame's pointer and
